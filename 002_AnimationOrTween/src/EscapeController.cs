@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Escape steps back one scene: puzzle to level select, level select to main menu; other scenes
+/// ignore it.
+/// </summary>
+public class EscapeController : MonoBehaviour {
+
+	string gameScene;
+	string levelSelectScene;
+	string mainMenuScene;
+
+	void Start()
+	{
+		gameScene = "RepairPuzzle";
+		levelSelectScene = "RepairLevelSelect";
+		mainMenuScene = "StartReworked";
+	}
+
+	// Update is called once per frame
+	void Update () 
+	{	
+		// GetKey fires every frame the key is held, not once.
+		if (Input.GetKey(KeyCode.Escape))
+			EscapePress ();
+	}
+
+	public void EscapePress () {
+		if (Application.loadedLevelName == gameScene)
+			Application.LoadLevel (levelSelectScene);
+		else if (Application.loadedLevelName == levelSelectScene)
+			Application.LoadLevel (mainMenuScene);
+	}
+}

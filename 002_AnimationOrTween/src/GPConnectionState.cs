@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// STATE_UNCONFIGURED is 0, so an unset state reads as unconfigured rather than disconnected.
+/// </summary>
+public enum GPConnectionState {
+    STATE_UNCONFIGURED,
+	STATE_DISCONNECTED,
+	STATE_CONNECTING,
+	STATE_CONNECTED
+}

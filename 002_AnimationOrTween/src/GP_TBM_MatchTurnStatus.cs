@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// INVITED is 0, so an unset turn status reads as invited.
+/// </summary>
+public enum GP_TBM_MatchTurnStatus{
+		MATCH_TURN_STATUS_INVITED = 0,
+		MATCH_TURN_STATUS_MY_TURN = 1,
+		MATCH_TURN_STATUS_THEIR_TURN =2,
+		MATCH_TURN_STATUS_COMPLETE = 3
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SnapToViewport : MonoBehaviour {
+
+	public Vector2 viewPortPosition;
+
+	// Use this for initialization
+	void Start () {
+	
+		// Viewport coordinates run from 0 to 1 across the main camera, so (0.5, 0.5) is the centre
+		// of the screen.
+		transform.position = Camera.main.ViewportToWorldPoint (viewPortPosition);
+	}
+
+
+}

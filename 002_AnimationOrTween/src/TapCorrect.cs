@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class TapCorrect : MonoBehaviour {
+
+	[HideInInspector] public bool isCorrect;
+
+	// Use this for initialization
+	void Start () {
+	
+		// Every correct object adds to the count when it appears and takes away from it when
+		// tapped.
+		if (isCorrect) 
+		{
+			GameScene.instance.incrObjectCount();
+		}
+	}
+	
+	/// <summary>
+	/// OnMouseDown needs a collider on this object.
+	/// </summary>
+	void OnMouseDown () 
+	{
+
+		if (isCorrect) 
+		{
+			GameScene.instance.decrObjectCount();
+		}
+	}
+}
