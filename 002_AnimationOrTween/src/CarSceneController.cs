@@ -223,7 +223,8 @@ public class CarSceneController : MonoBehaviour
             }
 
             // время и деньги
-            coinText.text = (coins + 25).ToString();
+            coinText.text = (coins + MoneyManager.RewardPerTrack).ToString();
+            MoneyManager.instance.AddMoney(MoneyManager.RewardPerTrack);
             // Minutes and seconds, not zero-padded. For example, 125 s shows "2 : 5".
             time.text = (Convert.ToInt32(startTime) / 60) + " : " + (Convert.ToInt32(startTime) % 60);
 

@@ -53,7 +53,7 @@ public class CollectableObject : MonoBehaviour {
 			idleAudioSource.Play ();
 		}
 
-		if (idleAnim.animation != TweenAnimation.OBJECTANIMATION.NONE) {
+		if (idleAnim.animation != ImplementedAnimations.None) {
 			// A loop count of -1 keeps the idle animation repeating.
 			TweenAnimation.animate (imageObject, idleAnim.animation, idleAnim.animationTime, -1, null, false);
 		}
@@ -137,11 +137,11 @@ public class CollectableObject : MonoBehaviour {
 
 			//both animations and sounds
 			//set the color alpha to zero and wait for the sound and animation to 
-			if (pickAnim.animation != TweenAnimation.OBJECTANIMATION.NONE) {
+			if (pickAnim.animation != ImplementedAnimations.None) {
 				TweenAnimation.animate (imageObject, pickAnim.animation, pickAnim.animationTime, 0, null, true);
 			}
 
-			if (pickAnim.animation != TweenAnimation.OBJECTANIMATION.NONE && pickAudioSource && pickSound.clip) {
+			if (pickAnim.animation != ImplementedAnimations.None && pickAudioSource && pickSound.clip) {
 				
 				float delay1 = pickAnim.animationTime;
 				// The sound starts with the animation, so the object stays alive for the rest of
@@ -149,7 +149,7 @@ public class CollectableObject : MonoBehaviour {
 				// delay negative, and the wait then ends at once.
 				float delay2 = pickSound.clip.length - pickAnim.animationTime;
 				StartCoroutine (DisableAlfa (delay1, delay2));
-			} else if (pickAnim.animation != TweenAnimation.OBJECTANIMATION.NONE) {
+			} else if (pickAnim.animation != ImplementedAnimations.None) {
 				StartCoroutine (Disable (pickAnim.animationTime));
 			} else if (pickAudioSource && pickSound.clip) {
 				StartCoroutine (DisableAlfa (0, pickSound.clip.length));

@@ -47,6 +47,7 @@ public interface ILevelManager
 	//* All load level methods can work with names and with id
 	//* 
 	void loadMenuLevel();
+	void init(string[] levels, string menuLevel);
 	/// <summary>
 	/// loadNextLevel returns nothing, so check isNextLevelUnlocked first; this interface reports no
 	/// failure.

@@ -4,25 +4,6 @@ using System;
 using DG.Tweening;
 
 /// <summary>
-/// Preset tween kinds passed to TweenAnimation.animate.
-/// </summary>
-public enum ImplementedAnimations
-{
-    None,
-    SCALE,
-    ROTATION_Z,
-    ROTATE_PING_PONG,
-    BIG_JUMP,
-    JUMP_FAST
-}
-
-public enum ImplementedUIAnimations
-{
-    None,
-    SCALE
-}
-
-/// <summary>
 /// Inspector settings for one animation slot; None skips it and the time defaults to 1 second.
 /// </summary>
 [Serializable]

@@ -16,5 +16,6 @@ public enum ImplementedMechanics
     SceneBranch,
     Popping,
     CarTuning,
-    Slice
+    Slice,
+    None
 }

@@ -1,30 +1,5 @@
 using UnityEngine;
 
-public interface ILevelManager
-{
-
-    void setLevelComplete(string levelName, int stars, int score);
-    int getLevelStars(string levelName);
-    int getLevelScore(string levelName);
-
-    void setLevelComplete(int levelId, int stars, int score);
-    int getLevelStars(int levelId);
-    int getLevelScore(int levelId);
-
-
-    bool isNextLevelUnlocked();
-    bool isLevelUnlocked(string levelName);
-    bool isLevelUnlocked(int levelId);
-
-    void loadMenuLevel();
-    void loadNextLevel();
-    void init(string[] levels, string menuLevel);
-    int getLevelCount();
-
-    void loadLevel(string levelName);
-    void loadLevel(int levelId);
-}
-
 /// <summary>
 /// Singleton holding the ordered level names; the id-based methods throw until init is called.
 /// </summary>

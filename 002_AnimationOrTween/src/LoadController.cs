@@ -11,5 +11,6 @@ public class LoadController : MonoBehaviour {
 	{
 	GameObject loadLevel = Resources.Load (LoadLevelController.selectedLevel) as GameObject;
 	Instantiate (loadLevel);
+	Win.currLevel = LoadLevelController.selectedLevel;
 	}
 }

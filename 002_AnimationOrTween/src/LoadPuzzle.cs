@@ -8,5 +8,6 @@ public class LoadPuzzle : MonoBehaviour
 		// Requires LoadLevel.Load to have set selectedLevel before this scene loads.
 		GameObject loadLevel = Resources.Load (LoadLevel.selectedLevel) as GameObject;
 		Instantiate (loadLevel);
+		Win.currLevel = LoadLevel.selectedLevel;
 	}
 }

@@ -15,6 +15,7 @@ public class Message {
 	public Message(MonoBehaviour target, string method) {
 		this.target = target;
 		function = method;
+		funcOnly = method;
 	}
 	public void call() {
 		methodToCall();

@@ -150,7 +150,7 @@ public class PoppableObject : MonoBehaviour {
             }
         }
 
-        if (idleAnim.animation != Animation.None)
+        if (idleAnim.animation != ImplementedAnimations.None)
         {
             TweenAnimation.animate(imageObject, idleAnim.animation, idleAnim.animationTime, -1, null, false);
         }
@@ -184,7 +184,7 @@ public class PoppableObject : MonoBehaviour {
             onIdleParticle.gameObject.SetActive(true);
         }
 
-        if(idleAnim.animation != Animation.None)
+        if(idleAnim.animation != ImplementedAnimations.None)
         {
             TweenAnimation.animate(imageObject, idleAnim.animation, idleAnim.animationTime, -1, null, false);
         }
@@ -497,7 +497,7 @@ public class PoppableObject : MonoBehaviour {
                     onClickParticle.gameObject.SetActive(true);
                 }
 
-                if (clickAnim.animation != Animation.None)
+                if (clickAnim.animation != ImplementedAnimations.None)
                 {
                     TweenAnimation.animate(imageObject, clickAnim.animation, clickAnim.animationTime, 0, null, true);
                 }
@@ -518,7 +518,7 @@ public class PoppableObject : MonoBehaviour {
                 // Only one delay source decides when the object is returned: animation time first,
                 // then death clip length, then particle duration; with none of them it returns at
                 // once.
-                if (deathAnim.animation != Animation.None)
+                if (deathAnim.animation != ImplementedAnimations.None)
                 {
                     TweenAnimation.animate(imageObject, deathAnim.animation, deathAnim.animationTime, 0, null, true);
                     StartCoroutine(Disable(deathAnim.animationTime, false, false, true));

@@ -27,7 +27,7 @@ public class PopupCollider : MonoBehaviour {
 	/// </summary>
 	void OnMouseDown()
 	{
-        if (closeAnimation.animationUI != Animation.None)
+        if (closeAnimation.animationUI != ImplementedUIAnimations.None)
         {
             // Taps are ignored until the open animation has reported done and no close animation
             // is running, so a close never overlaps another.

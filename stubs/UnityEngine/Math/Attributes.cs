@@ -1,0 +1,68 @@
+// Stand-ins for the Unity attributes the game names. Editor-only ones just carry their arguments;
+// RequireComponent keeps its types (m_Type0..2) for AddComponent to honour.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public Type m_Type1;
+		public Type m_Type2;
+
+		public RequireComponent(Type requiredComponent)
+		{
+			m_Type0 = requiredComponent;
+		}
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2)
+		{
+			m_Type0 = requiredComponent;
+			m_Type1 = requiredComponent2;
+		}
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
+		{
+			m_Type0 = requiredComponent;
+			m_Type1 = requiredComponent2;
+			m_Type2 = requiredComponent3;
+		}
+	}
+
+	[AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName)
+		{
+			componentMenu = menuName;
+		}
+
+		public string componentMenu { get; private set; }
+	}
+
+	[AttributeUsage(AttributeTargets.Method, Inherited = true, AllowMultiple = true)]
+	public sealed class ContextMenu : Attribute
+	{
+		public ContextMenu(string itemName)
+		{
+			menuItem = itemName;
+		}
+
+		public string menuItem { get; private set; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
+	public sealed class ExecuteInEditMode : Attribute
+	{
+	}
+}
