@@ -115,6 +115,14 @@ namespace UnityEngine
 		internal static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.name); } }
 		internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
 
+		// ---- host: input and screen ----
+
+		public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
+		public static void HoldKey(KeyCode key, bool held = true) { Input.HoldKey(key, held); }
+		public static void HoldMouse(int button, bool held = true) { Input.HoldMouse(button, held); }
+		public static void SetMouse(float x, float y) { Input.mousePosition = new Vector3(x, y, 0f); }
+		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+
 		// ---- host: frames ----
 
 		public static void RunFrames(int count) { for (int i = 0; i < count; i++) Frame(); }

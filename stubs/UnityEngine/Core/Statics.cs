@@ -43,7 +43,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 		static readonly bool[] buttons = new bool[3], buttonsBefore = new bool[3];
 
-		public static Vector3 mousePosition;
+		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return 0; } }
 		public static bool multiTouchEnabled;
 
@@ -91,7 +91,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1280, height = 720;
+		public static int width { get; internal set; } = 1280;
+		public static int height { get; internal set; } = 720;
 		public static float dpi = 160f;
 		public static bool fullScreen = true;
 		public static int sleepTimeout;
