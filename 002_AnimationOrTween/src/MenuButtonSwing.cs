@@ -158,7 +158,7 @@ public class MenuButtonSwing : MonoBehaviour {
 			transform.localScale = buttonScale;
 			buttonScale = Vector3.Lerp (buttonScale, targetScale, pulsateSpeed * Time.deltaTime);
 			if (buttonScale == targetScale)
-				SwitchScale (buttonScale.x);
+				SwitchScale (scale);
 			yield return null;
 		}
 	}

@@ -43,6 +43,12 @@ namespace UnityEngine
 		// back from PlayerPrefs.FilePath (set it before Reset to keep prefs between two starts).
 		public static void Reset()
 		{
+			// The old world's objects end with it: what the game kept of them in statics reads as null.
+			foreach (GameObject go in objects)
+			{
+				foreach (Component c in go.components) c.destroyed = true;
+				go.destroyed = true;
+			}
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();

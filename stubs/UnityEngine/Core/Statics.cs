@@ -137,7 +137,7 @@ namespace UnityEngine
 		internal static void Load()
 		{
 			values = new Dictionary<string, JsonElement>();
-			if (FilePath != null && File.Exists(FilePath))
+			if (FilePath != null && File.Exists(FilePath) && new FileInfo(FilePath).Length > 0)
 				values = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath));
 		}
 

@@ -76,7 +76,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				err = e.InnerException != null ? e.Message + " " + e.InnerException.Message : e.Message;
+				err = e.Message;
 			}
 			finally
 			{
