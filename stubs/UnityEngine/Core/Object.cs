@@ -72,6 +72,9 @@ namespace UnityEngine
 			foreach (GameObject go in created)
 				foreach (Component c in go.components)
 					RemapFields(c, map);
+			foreach (GameObject go in created)
+				foreach (Component c in go.components.ToArray())
+					c.OnAdded();
 			clone.name = source.name + "(Clone)";
 			Transform t = clone.transform;
 			if (parent != null)
@@ -162,7 +165,9 @@ namespace UnityEngine
 				return copy;
 			}
 			if (!all && !type.IsSerializable) return value;
-			object result = Activator.CreateInstance(type, true);
+			// Unity's serializer also makes classes that have no parameterless constructor.
+			object result = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 			map[value] = result;
 			foreach (FieldInfo f in AllFields(type, null))
 				if (all || IsSerialized(f)) f.SetValue(result, CopyValue(f.GetValue(value), map));

@@ -153,7 +153,13 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
+		// Written with a decimal point so that a whole float (12f) still reads back as a float.
+		public static void SetFloat(string key, float value)
+		{
+			string s = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+			values[key] = JsonDocument.Parse(s.Contains('.') || s.Contains('E') ? s : s + ".0").RootElement.Clone();
+			Save();
+		}
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key, int defaultValue = 0)
