@@ -42,15 +42,15 @@ public class AdInterstitialHandler : MonoBehaviour {
 		if (!dontDestroyOnLoad && adController.isAdLoaded (AdController.TypeOfAd.Iterstitial)) {
 			yield return new WaitForSeconds(.1f);
 		}
-		// loadCalled blocks a second load request until the next show clears it.
-		if (!loadCalled) {
-			loadCalled = true;
-			adController.loadInterstitial();
-		}
 		if (!alreadySubed) {
 			alreadySubed = true;
 			adController.subscribeToAdDoneEvent (onAdDone);
             adController.subscribeToNoAdAvailableEvent(onNoAd);
+		}
+		// loadCalled blocks a second load request until the next show clears it.
+		if (!loadCalled) {
+			loadCalled = true;
+			adController.loadInterstitial();
 		}
 	}
 

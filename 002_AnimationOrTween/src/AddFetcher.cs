@@ -146,7 +146,7 @@ public class AddFetcher : MonoBehaviour {
     {
         StartCoroutine(setSprite());
         // The default texture shows at once; setSprite replaces it when the download finishes.
-        gameObject.GetComponent<SpriteRenderer>().sprite = ToSprite(DefaultAdTexture);
+        gameObject.GetComponent<SpriteRenderer>().sprite = ToSprite(defaultAdTexture);
     }
 
     /// <summary>
