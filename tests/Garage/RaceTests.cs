@@ -269,7 +269,8 @@ public class RaceTests : StandInTest
 		PlayerPrefs.SetFloat("Car1dirt", 1.5f);
 		CarSceneController c = Race(0);
 		c.showWin();
-		Assert.Equal(15f, PlayerPrefs.GetFloat("Car1damage"));
+		// Stored 10, plus 5 for the race, added to the stored value as the code's comment says.
+		Assert.Equal(25f, PlayerPrefs.GetFloat("Car1damage"));
 		Assert.Equal(1f, PlayerPrefs.GetFloat("Car1dirt"));
 		Assert.False(PlayerPrefs.HasKey("Car0damage") || PlayerPrefs.HasKey("Car0dirt"));
 		Assert.True(Offer(c, 2).activeSelf);
