@@ -1,5 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: forwards to the GameObject, enabled with
-// OnEnable/OnDisable, coroutines and Invoke run by the stand-in's frame loop (StandIn.cs).
+// OnEnable/OnDisable, coroutines run by the stand-in's frame loop (StandIn.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,14 +14,12 @@ namespace UnityEngine
 		public Transform transform { get { return gameObjectField.transform; } }
 		public override string name { get { return gameObjectField.name; } set { gameObjectField.name = value; } }
 		public string tag { get { return gameObjectField.tag; } set { gameObjectField.tag = value; } }
-		public bool CompareTag(string tag) { return gameObjectField.CompareTag(tag); }
 
 		// Called right after the component is added to its GameObject (built-in components use it).
 		protected internal virtual void OnAdded() { }
 
 		public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
 		public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObjectField.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return gameObjectField.GetComponents(type); }
 		public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
 		public void GetComponents<T>(List<T> results) { gameObjectField.GetComponents(results); }
@@ -37,17 +35,11 @@ namespace UnityEngine
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { gameObjectField.GetComponentsInChildren(includeInactive, results); }
 		public Component GetComponentInParent(Type type) { return gameObjectField.GetComponentInParent(type); }
 		public T GetComponentInParent<T>() { return gameObjectField.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>() { return gameObjectField.GetComponentsInParent<T>(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return gameObjectField.GetComponentsInParent<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { gameObjectField.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObjectField.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectField.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectField.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { gameObjectField.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { gameObjectField.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObjectField.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObjectField.SendMessageUpwards(methodName, value, options); }
 	}
 
 	public partial class Behaviour : Component
@@ -64,8 +56,6 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb) StandIn.Refresh(mb);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledField && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour
@@ -73,24 +63,11 @@ namespace UnityEngine
 		internal bool awoken, live, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			object result = StandIn.CallReturning(this, methodName, value);
-			return result is IEnumerator e ? StandIn.StartCoroutine(this, e, methodName) : null;
-		}
 
 		public void StopCoroutine(IEnumerator routine) { StandIn.StopCoroutines(this, co => co.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { StandIn.StopCoroutines(this, co => co == routine); }
-		public void StopCoroutine(string methodName) { StandIn.StopCoroutines(this, co => co.methodName == methodName); }
 		public void StopAllCoroutines() { StandIn.StopCoroutines(this, co => true); }
 
-		public void Invoke(string methodName, float time) { StandIn.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { StandIn.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { StandIn.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { StandIn.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return StandIn.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return StandIn.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -38,8 +36,5 @@ namespace UnityEngine
 	{
 		internal bool done;
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 }

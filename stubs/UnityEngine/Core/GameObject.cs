@@ -44,7 +44,6 @@ namespace UnityEngine
 		public Transform transform { get { return transformField; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return tagField; } set { tagField = value; } }
-		public bool CompareTag(string tag) { return tagField == tag; }
 
 		public bool activeSelf { get { return activeSelfField; } }
 
@@ -59,16 +58,12 @@ namespace UnityEngine
 			}
 		}
 
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value)
 		{
 			if (activeSelfField == value) return;
 			activeSelfField = value;
 			StandIn.RefreshTree(this);
 		}
-
-		[Obsolete] public void SetActiveRecursively(bool state) { SetActive(state); }
 
 		// ---- components ----
 
@@ -97,7 +92,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() { return components.Where(c => c is T).Cast<T>().ToArray(); }
@@ -140,16 +134,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component[] GetComponentsInParent(Type type) { return GetComponentsInParent(type, false); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive)
-		{
-			var found = new List<Component>();
-			for (Transform t = transformField; t != null; t = t.parentField)
-				found.AddRange(t.gameObject.GetComponents(type));
-			return found.ToArray();
-		}
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent(typeof(T)).Cast<T>().ToArray(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return GetComponentsInParent<T>(); }
 
 		// ---- messages ----
 
@@ -166,21 +150,6 @@ namespace UnityEngine
 					received |= StandIn.Call(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			foreach (GameObject go in Descendants(false).ToArray())
-				go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = transformField; t != null; t = t.parentField)
-				t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// ---- finding ----

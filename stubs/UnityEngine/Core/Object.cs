@@ -45,18 +45,12 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Clone(original, parent, instantiateInWorldSpace, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
+		public static Object Instantiate(Object original) { return Clone(original, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-		static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -77,10 +71,6 @@ namespace UnityEngine
 					c.OnAdded();
 			clone.name = source.name + "(Clone)";
 			Transform t = clone.transform;
-			if (parent != null)
-			{
-				t.SetParent(parent, worldSpace);
-			}
 			if (position.HasValue) t.position = position.Value;
 			if (rotation.HasValue) t.rotation = rotation.Value;
 			StandIn.Activate(created);
@@ -227,9 +217,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			StandIn.ScheduleDestroy(obj, t);
 		}
-
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) StandIn.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

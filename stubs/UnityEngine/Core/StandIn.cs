@@ -1,7 +1,7 @@
 // NOT Unity's: the host side of the Unity stand-in. Tests and the example play the host through this
 // class: reset the world, register scenes and resources, set input and screen size, run frames, read
 // what was logged or opened. It also holds the world the engine stand-in runs on (objects, the frame
-// loop, coroutines, Invoke, destroys and scene loading).
+// loop, coroutines, destroys and scene loading).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(MonoBehaviour mb, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -51,7 +50,6 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			coroutines.Clear();
-			invokes.Clear();
 			destroys.Clear();
 			scenes.Clear();
 			resources.Clear();
@@ -118,7 +116,6 @@ namespace UnityEngine
 		public static void AddResource(string path, Object asset) { resources[path] = asset; }
 		internal static Object GetResource(string path) { return resources.TryGetValue(path, out Object o) ? o : null; }
 
-		internal static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.name); } }
 		internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
 
 		// ---- host: input and screen ----
@@ -157,13 +154,11 @@ namespace UnityEngine
 			{
 				fixedClock -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				Time.fixedTime += Time.fixedDeltaTime;
 				Broadcast("FixedUpdate");
 			}
 			Time.deltaTime = frameDelta;
 			StartPending();
 			Broadcast("Update");
-			RunInvokes();
 			StepCoroutines(false);
 			UpdateTweens();
 			UpdateLibraries();
@@ -359,35 +354,6 @@ namespace UnityEngine
 				if (!co.done && !co.owner.destroyed && Ready(co, endOfFrame)) Step(co);
 		}
 
-		// ---- Invoke ----
-
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-		{
-			invokes.Add((mb, method, Time.time + time, repeat));
-		}
-
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
-		{
-			invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return invokes.Any(i => i.mb == (object)mb && (method == null || i.method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (var inv in invokes.ToArray())
-			{
-				if (inv.at > Time.time + 1e-5f || !invokes.Contains(inv)) continue;
-				invokes.Remove(inv);
-				if (inv.mb.destroyed) continue;
-				if (inv.repeat >= 0) invokes.Add((inv.mb, inv.method, inv.at + Math.Max(inv.repeat, 0.0001f), inv.repeat));
-				if (inv.mb.live) Call(inv.mb, inv.method, null);
-			}
-		}
-
 		// ---- destroy ----
 
 		internal static void ScheduleDestroy(Object obj, float delay)
@@ -436,7 +402,6 @@ namespace UnityEngine
 					Call(mb, "OnDisable", null);
 				}
 				StopCoroutines(mb, co => true);
-				invokes.RemoveAll(i => i.mb == (object)mb);
 				if (mb.awoken) Call(mb, "OnDestroy", null);
 			}
 			if (!(c is Transform)) c.destroyed = true;
@@ -467,7 +432,6 @@ namespace UnityEngine
 				if (go.transform.parentField == null && !go.keepOnLoad && !go.destroyed) DestroyNow(go);
 			Application.loadedLevel = level;
 			Application.loadedLevelName = scenes[level].name;
-			Time.timeSinceLevelLoad = 0f;
 			Build(scenes[level].build);
 			if (pendingOperation != null) { pendingOperation.done = true; pendingOperation = null; }
 			foreach (MonoBehaviour mb in Live().ToArray())

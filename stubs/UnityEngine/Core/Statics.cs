@@ -11,15 +11,14 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledTime, unscaledDeltaTime, fixedTime, timeSinceLevelLoad, realtimeSinceStartup;
+		public static float time, deltaTime, unscaledTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static float maximumDeltaTime = 0.3333333f;
 		public static int frameCount;
 
 		internal static void ResetForStandIn()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = timeSinceLevelLoad = realtimeSinceStartup = 0f;
+			time = deltaTime = unscaledTime = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			frameCount = 0;
@@ -28,12 +27,9 @@ namespace UnityEngine
 		internal static void Advance(float frame)
 		{
 			frameCount++;
-			unscaledDeltaTime = frame;
 			unscaledTime += frame;
-			realtimeSinceStartup += frame;
-			deltaTime = Math.Min(frame, maximumDeltaTime) * timeScale;
+			deltaTime = frame * timeScale;
 			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
 		}
 	}
 
@@ -44,8 +40,6 @@ namespace UnityEngine
 		static readonly bool[] buttons = new bool[3], buttonsBefore = new bool[3];
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static int touchCount { get { return 0; } }
-		public static bool multiTouchEnabled;
 
 		internal static void ResetForStandIn()
 		{
@@ -70,46 +64,24 @@ namespace UnityEngine
 		internal static void HoldMouse(int button, bool held) { buttons[button] = held; }
 
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return Math.Sign(GetAxis(axisName)); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysBefore.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
 		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static bool GetMouseButtonDown(int button) { return buttons[button] && !buttonsBefore[button]; }
 		public static bool GetMouseButtonUp(int button) { return !buttons[button] && buttonsBefore[button]; }
-		public static bool anyKey { get { return keys.Count > 0 || buttons.Any(b => b); } }
-		public static bool anyKeyDown { get { return keys.Except(keysBefore).Any() || Enumerable.Range(0, 3).Any(GetMouseButtonDown); } }
-
-		static KeyCode KeyFromName(string name)
-		{
-			return Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None;
-		}
 	}
 
 	public static class Screen
 	{
 		public static int width { get; internal set; } = 1280;
 		public static int height { get; internal set; } = 720;
-		public static float dpi = 160f;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
 	}
 
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int levelCount { get { return StandIn.SceneNames.Count(); } }
 		public static string bundleIdentifier = "com.example.game";
-		public static bool isEditor;
-		public static bool runInBackground;
-		public static int targetFrameRate = -1;
-		public static string persistentDataPath = Path.GetTempPath();
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
 		internal static void ResetForStandIn()
 		{
@@ -124,8 +96,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { StandIn.OpenedUrls.Add(url); }
 		public static void Quit() { StandIn.QuitCalled = true; }
 	}
-
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class PlayerPrefs
 	{
@@ -178,7 +148,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
@@ -190,7 +159,6 @@ namespace UnityEngine
 			Object o = StandIn.GetResource(path);
 			return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
 	}
 
@@ -203,21 +171,13 @@ namespace UnityEngine
 			Console.WriteLine(line);
 		}
 
-		public static bool isDebugBuild = true;
 		public static void Log(object message) { Keep("", message); }
 		public static void Log(object message, Object context) { Keep("", message); }
-		public static void LogFormat(string format, params object[] args) { Keep("", string.Format(format, args)); }
 		public static void LogWarning(object message) { Keep("Warning: ", message); }
 		public static void LogWarning(object message, Object context) { Keep("Warning: ", message); }
 		public static void LogError(object message) { Keep("Error: ", message); }
 		public static void LogError(object message, Object context) { Keep("Error: ", message); }
-		public static void LogErrorFormat(string format, params object[] args) { Keep("Error: ", string.Format(format, args)); }
 		public static void LogException(Exception exception) { Keep("Exception: ", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public class ScriptableObject : Object
@@ -232,7 +192,6 @@ namespace UnityEngine
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 	}
 }
 
@@ -247,7 +206,5 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
-		public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
 	}
 }

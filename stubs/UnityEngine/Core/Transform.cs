@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
-
 	public partial class Transform : Component, IEnumerable
 	{
 		internal Transform parentField;
@@ -38,17 +36,15 @@ namespace UnityEngine
 			get { return parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 p = localPositionField + localRotationField * Vector3.Scale(localScaleField, point);
 			return parentField == null ? p : parentField.TransformPoint(p);
 		}
-
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
 		public Vector3 InverseTransformPoint(Vector3 point)
 		{
@@ -59,43 +55,8 @@ namespace UnityEngine
 
 		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-		public Vector3 TransformVector(Vector3 vector) { return TransformPoint(vector) - TransformPoint(Vector3.zero); }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotationField = localRotationField * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self) localRotationField = localRotationField * q;
-			else rotation = q * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
+		// Turns about the object's own axes, as Unity's default Space.Self.
+		public void Rotate(float x, float y, float z) { localRotationField = localRotationField * Quaternion.Euler(x, y, z); }
 
 		// ---- hierarchy ----
 
@@ -141,9 +102,6 @@ namespace UnityEngine
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
 
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { if (parentField != null) SetSiblingIndex(parentField.children.Count); }
-
 		public Transform Find(string name)
 		{
 			Transform current = this;
@@ -156,20 +114,6 @@ namespace UnityEngine
 				current = next;
 			}
 			return current;
-		}
-
-		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.parentField)
-				if (t == parent) return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray()) child.SetParent(null, true);
 		}
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
