@@ -14,11 +14,6 @@ namespace DG.Tweening
 		{
 		}
 
-		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-		{
-			return Tweens.Float(getter, setter, endValue, duration, null);
-		}
-
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
 		{
 			return Tweens.Vector(getter, setter, endValue, duration, null);

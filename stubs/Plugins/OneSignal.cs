@@ -5,13 +5,7 @@ public class OneSignal
 {
 	public enum LOG_LEVEL
 	{
-		NONE,
-		FATAL,
-		ERROR,
-		WARN,
-		INFO,
-		DEBUG,
-		VERBOSE
+		NONE
 	}
 
 	public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);

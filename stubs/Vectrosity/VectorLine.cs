@@ -9,22 +9,18 @@ namespace Vectrosity
 		Front,
 		Back,
 		Both,
-		Mirror,
-		None
+		Mirror
 	}
 
 	public enum LineType
 	{
-		Continuous,
-		Discrete,
-		Points
+		Continuous
 	}
 
 	public enum Joins
 	{
 		Fill,
-		Weld,
-		None
+		Weld
 	}
 
 	public class VectorLine

@@ -23,27 +23,9 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		public bool used { get; private set; }
-
-		public void Use() { used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton
-		{
-			Left = 0,
-			Right = 1,
-			Middle = 2,
-		}
-
-		public Vector2 position;
-		public Vector2 delta;
-		public Vector2 pressPosition;
-		public InputButton button;
-		public int clickCount;
-		public GameObject pointerEnter;
-		public GameObject pointerPress;
-		public GameObject pointerDrag;
 	}
 }

@@ -26,42 +26,6 @@ namespace UnityEngine
 			m_Center = min + m_Extents;
 		}
 
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds other)
-		{
-			Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
-		public void Encapsulate(Vector3 point)
-		{
-			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
-		public void Encapsulate(Bounds other)
-		{
-			Encapsulate(other.min);
-			Encapsulate(other.max);
-		}
-
-		public void Expand(float amount)
-		{
-			m_Extents += new Vector3(amount, amount, amount) * 0.5f;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			return Vector3.Max(min, Vector3.Min(max, point));
-		}
-
-		public static bool operator ==(Bounds a, Bounds b) { return a.m_Center == b.m_Center && a.m_Extents == b.m_Extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
-
 		public bool Equals(Bounds o) { return m_Center.Equals(o.m_Center) && m_Extents.Equals(o.m_Extents); }
 		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
 		public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }

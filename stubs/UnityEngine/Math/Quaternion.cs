@@ -28,19 +28,6 @@ namespace UnityEngine
 			set { this = Euler(value); }
 		}
 
-		public Quaternion normalized
-		{
-			get { return Normalize(this); }
-		}
-
-		public void Set(float newX, float newY, float newZ, float newW)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-			w = newW;
-		}
-
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
@@ -111,26 +98,6 @@ namespace UnityEngine
 			double h = angle * Math.PI / 360.0;
 			double s = Math.Sin(h) / m;
 			return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(h));
-		}
-
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalize(this);
-			if (q.w < 0f)
-			{
-				q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			}
-			double w = Math.Min(1.0, q.w);
-			angle = (float)(2.0 * Math.Acos(w) * 180.0 / Math.PI);
-			double s = Math.Sqrt(1.0 - w * w);
-			if (s < 1e-6)
-			{
-				axis = Vector3.right;
-			}
-			else
-			{
-				axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-			}
 		}
 
 		public static Quaternion LookRotation(Vector3 forward)
@@ -214,16 +181,6 @@ namespace UnityEngine
 			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
 		}
 
-		public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-		{
-			this = FromToRotation(fromDirection, toDirection);
-		}
-
-		public void SetLookRotation(Vector3 view, Vector3 up)
-		{
-			this = LookRotation(view, up);
-		}
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = Dot(q, q);
@@ -238,11 +195,6 @@ namespace UnityEngine
 			float m = (float)Math.Sqrt(Dot(q, q));
 			if (m < Mathf.Epsilon) return identity;
 			return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-		}
-
-		public void Normalize()
-		{
-			this = Normalize(this);
 		}
 
 		public static float Angle(Quaternion a, Quaternion b)
@@ -278,23 +230,6 @@ namespace UnityEngine
 			return Normalize(new Quaternion(
 				(float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb),
 				(float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)));
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(
-				a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t,
-				a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

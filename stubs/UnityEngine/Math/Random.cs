@@ -6,18 +6,10 @@ namespace UnityEngine
 	{
 		const int StandInSeed = 12345;
 		static System.Random s_Rng = new System.Random(StandInSeed);
-		static int s_Seed = StandInSeed;
 
 		public static void InitState(int seed)
 		{
-			s_Seed = seed;
 			s_Rng = new System.Random(seed);
-		}
-
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { InitState(value); }
 		}
 
 		// Called by the stand-in host on a world reset.

@@ -1,24 +1,8 @@
-// Stand-ins for Unity's TextAnchor and FontStyle enums (Unity's values).
+// Stand-in for Unity's TextAnchor enum (Unity's values).
 namespace UnityEngine
 {
 	public enum TextAnchor
 	{
-		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
-	}
-
-	public enum FontStyle
-	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
+		LowerCenter = 7
 	}
 }

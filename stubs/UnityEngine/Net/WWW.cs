@@ -26,10 +26,6 @@ namespace UnityEngine
 		{
 		}
 
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
-		{
-		}
-
 		// A non-null postData makes it a POST, as in Unity.
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
@@ -82,11 +78,6 @@ namespace UnityEngine
 			{
 				done = true;
 			}
-		}
-
-		public bool isDone
-		{
-			get { return done; }
 		}
 
 		public override bool keepWaiting

@@ -1,16 +1,13 @@
-// Stand-in for Unity's 3D colliders (no simulation): their shapes and flags only.
+// Stand-in for Unity's 3D colliders (no simulation): their shapes only.
 namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public float radius { get; set; } = 0.5f;
-		public Vector3 center { get; set; }
 	}
 
 	public class BoxCollider : Collider

@@ -1,17 +1,10 @@
-// Stand-in for Unity's 2D colliders (no simulation): shapes, flags and world bounds (the transform's
+// Stand-in for Unity's 2D colliders (no simulation): shapes and world bounds (the transform's
 // position and lossy scale; rotation is ignored). Physics2D.Raycast tests against these bounds.
 namespace UnityEngine
 {
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
-
-		// The body this collider moves with: on its object or a parent.
-		public Rigidbody2D attachedRigidbody
-		{
-			get { return GetComponentInParent<Rigidbody2D>(); }
-		}
 
 		public virtual Bounds bounds
 		{

@@ -4,10 +4,6 @@ namespace UnityEngine
 {
 	public class Collision
 	{
-		public Collision()
-		{
-		}
-
 		public Collision(Collider collider)
 		{
 			this.collider = collider;
@@ -15,16 +11,10 @@ namespace UnityEngine
 
 		public Collider collider { get; private set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.GetComponentInParent<Rigidbody>() : null; } }
 	}
 
 	public class Collision2D
 	{
-		public Collision2D()
-		{
-		}
-
 		// collider: the other object's collider; otherCollider: the receiver's own.
 		public Collision2D(Collider2D collider, Collider2D otherCollider = null)
 		{
@@ -34,8 +24,5 @@ namespace UnityEngine
 
 		public Collider2D collider { get; private set; }
 		public Collider2D otherCollider { get; private set; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 }

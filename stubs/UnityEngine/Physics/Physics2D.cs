@@ -8,13 +8,6 @@ namespace UnityEngine
 		public Vector2 point { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-		// True when the ray hit something.
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.collider != null;
-		}
 	}
 
 	public static class Physics2D

@@ -3,8 +3,6 @@ namespace UnityEngine.UI
 {
 	public abstract class Graphic : Behaviour
 	{
-		public Color color = Color.white;
-
 		public RectTransform rectTransform
 		{
 			get { return transform as RectTransform; }
@@ -14,9 +12,6 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
 	}
 
 	public class Image : Graphic

@@ -5,10 +5,7 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
 		Depth = 3,
-		Nothing = 4,
 	}
 
 	public class Camera : Behaviour
@@ -21,7 +18,6 @@ namespace UnityEngine
 		public float depth;
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public RenderTexture targetTexture;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
@@ -52,16 +48,6 @@ namespace UnityEngine
 				float h = targetTexture != null ? targetTexture.height : Screen.height;
 				return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
 			}
-		}
-
-		public int pixelWidth
-		{
-			get { return (int)pixelRect.width; }
-		}
-
-		public int pixelHeight
-		{
-			get { return (int)pixelRect.height; }
 		}
 
 		public float aspect

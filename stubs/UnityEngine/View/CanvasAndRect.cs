@@ -2,36 +2,21 @@
 // RectTransform and RectTransformUtility, without layout: a rect sits around its transform.
 namespace UnityEngine
 {
-	public enum RenderMode
-	{
-		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2,
-	}
-
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode;
 		public Camera worldCamera;
 		public float planeDistance = 100f;
-		public int sortingOrder;
 	}
 
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-
-		public RectTransform()
-		{
-		}
 
 		// No anchors/layout here: the anchored position is the local position's x and y.
 		public Vector2 anchoredPosition

@@ -5,25 +5,13 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static void Box(Rect position, string text) { Draw("Box", text); }
-		public static void Box(Rect position, Texture image) { Draw("Box", Name(image)); }
-		public static void Box(Rect position, string text, GUIStyle style) { Draw("Box", text); }
-		public static void Box(Rect position, Texture image, GUIStyle style) { Draw("Box", Name(image)); }
 
 		public static void Label(Rect position, string text) { Draw("Label", text); }
-		public static void Label(Rect position, Texture image) { Draw("Label", Name(image)); }
-		public static void Label(Rect position, string text, GUIStyle style) { Draw("Label", text); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Draw("Label", Name(image)); }
 
 		// True on the frame mouse button 0 goes down inside the rect.
 		public static bool Button(Rect position, string text) { return Press("Button", text, position); }
-		public static bool Button(Rect position, Texture image) { return Press("Button", Name(image), position); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Press("Button", text, position); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Press("Button", Name(image), position); }
 
 		// True on every frame mouse button 0 is held inside the rect.
-		public static bool RepeatButton(Rect position, string text) { return Hold("RepeatButton", text, position); }
-		public static bool RepeatButton(Rect position, Texture image) { return Hold("RepeatButton", Name(image), position); }
-		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return Hold("RepeatButton", text, position); }
 		public static bool RepeatButton(Rect position, Texture image, GUIStyle style) { return Hold("RepeatButton", Name(image), position); }
 
 		static string Name(Texture image)
@@ -55,17 +43,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUIStyleState
-	{
-		public Color textColor = Color.black;
-		public Texture2D background;
-	}
-
 	public class GUIStyle
 	{
-		public GUIStyleState normal = new GUIStyleState();
-		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
 	}
 }

@@ -29,21 +29,9 @@ namespace UnityEngine
 			floats[propertyName] = value;
 		}
 
-		public float GetFloat(string propertyName)
-		{
-			float v;
-			return floats.TryGetValue(propertyName, out v) ? v : 0f;
-		}
-
 		public void SetTexture(string propertyName, Texture value)
 		{
 			textures[propertyName] = value;
-		}
-
-		public Texture GetTexture(string propertyName)
-		{
-			Texture t;
-			return textures.TryGetValue(propertyName, out t) ? t : null;
 		}
 	}
 }

@@ -38,16 +38,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Color[] GetPixels()
-		{
-			return (Color[])pixels.Clone();
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			System.Array.Copy(colors, pixels, System.Math.Min(colors.Length, pixels.Length));
-		}
-
 		// Nothing is ever rendered, so the region read comes back blank (clear).
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -67,7 +57,6 @@ namespace UnityEngine
 
 	public enum RenderTextureFormat
 	{
-		ARGB32 = 0,
 		Default = 7,
 	}
 
