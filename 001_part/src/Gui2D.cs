@@ -6,7 +6,7 @@ using UnityEngine;
 public class Gui2D : MonoBehaviour 
 {
     /// <summary>
-    /// Read by Move2D.CalculateVelocity; the 2D car computes velocity only while this is true.
+    /// Set from the local toggle each frame; while it is true the touch buttons drive Move2D.
     /// </summary>
     public static bool TouchButtonsEnabledGlobal;
 

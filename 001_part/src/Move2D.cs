@@ -133,9 +133,7 @@ public class Move2D : MonoBehaviour
 	
 	public void CalculateVelocity()
 	{		
-		// Velocity is computed only in touch mode; otherwise it keeps its last value.
-		if (Gui2D.TouchButtonsEnabledGlobal == true)
-		{
+			// Both modes drive: InputGetAxis reads the axis first, then the touch-set axisH.
 			// If braking
 			if((CarBody.GetComponent<Rigidbody2D>().velocity.x > 0 && InputGetAxis("Horizontal") < 0) || (CarBody.GetComponent<Rigidbody2D>().velocity.x < 0 && InputGetAxis("Horizontal") > 0))
 			{
@@ -164,11 +162,27 @@ public class Move2D : MonoBehaviour
                 CurrentVelocity = Acceleration * InputGetAxis("Horizontal") * Time.deltaTime * 10;
                 Velocity = Mathf.Clamp(CurrentVelocity, -MaxSpeed, MaxSpeed);
             }
-		}
 	}
 
 	public void GetUserInput()
 	{
+        // Locks the wheels as braking does; CalculateVelocity frees them on the next step unless
+        // braking, so letting go of the handbrake never undoes a brake lock.
+        if (Input.GetKey(KeyCode.Space) || CarHandbrake == true)
+        {
+            for (int i=0; i <= Wheels.Length -1; i ++)
+			{
+			Wheels[i].GetComponent<Rigidbody2D>().fixedAngle = true;
+			}
+        }
+        else
+            CarHandbrake = false;
+        
+        if (Input.GetKey(KeyCode.R))
+            Application.LoadLevel(Application.loadedLevel);
+		
+        if (Input.GetKey(KeyCode.Z) || CarFlip == true)
+            FlipCar();	
     }
 	
 	public void FlipCar()

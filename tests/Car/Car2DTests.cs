@@ -88,6 +88,58 @@ public class Car2DTests : StandInTest
 		Assert.InRange(engine.pitch, 1f - 0.03f, 1f);   // 1.08 down by 0.02 / 0.7 a step
 	}
 
+	[Fact]
+	public void WithTouchModeOffTheAxisDrivesAndBrakes()
+	{
+		Move2D move = Load2D(0.5f);
+		Object.FindObjectOfType<Gui2D>().TouchButtonsEnabledLocal = false;
+		Rigidbody2D wheel = Body(move.Wheels[0]);
+		StandIn.SetAxis("Horizontal", 1f);
+		StandIn.Frame();
+		Assert.Equal(-12f, TorqueOneFrame(wheel), 3);
+		StandIn.SetAxis("Horizontal", 0f);
+		Assert.Equal(0f, TorqueOneFrame(wheel));
+		Body(move.CarBody).velocity = new Vector2(5f, 0f);
+		StandIn.SetAxis("Horizontal", -1f);
+		StandIn.Frame();
+		Assert.True(wheel.fixedAngle);
+	}
+
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(CarDemoTests.RightX, CarDemoTests.HandbrakeY)]
+	public void HandbrakeLocksTheWheelsWhileHeld(int x, int y)
+	{
+		Move2D move = Load2D(0.5f);
+		Rigidbody2D wheel = Body(move.Wheels[0]);
+		StandIn.SetAxis("Horizontal", 1f);
+		CarDemoTests.Hold(KeyCode.Space, x, y, true);
+		StandIn.RunFrames(2);
+		Assert.True(wheel.fixedAngle);
+		Assert.Equal(0f, TorqueOneFrame(wheel));
+		CarDemoTests.Hold(KeyCode.Space, x, y, false);
+		StandIn.Frame();
+		Assert.Equal(-12f, TorqueOneFrame(wheel), 3);
+		Assert.False(wheel.fixedAngle);
+	}
+
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(CarDemoTests.FlipX, CarDemoTests.TopY)]
+	public void FlipLiftsTheCarAndRightsTheEnsemble(int x, int y)
+	{
+		Move2D move = Load2D(0.5f);
+		CarDemoTests.FlipRights(x, y, move.Car, move.Ensemble);
+	}
+
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(CarDemoTests.ResetX, CarDemoTests.TopY)]
+	public void ResetReloadsTheLevel(int x, int y)
+	{
+		CarDemoTests.Reloads(x, y, Load2D(0.5f), "Demo2D");
+	}
+
 	[Theory]
 	[InlineData(5f, CarDemoTests.RightX, CarDemoTests.LeftX)]
 	[InlineData(-5f, CarDemoTests.LeftX, CarDemoTests.RightX)]

@@ -16,15 +16,17 @@ public class CarDemoTests : StandInTest
 		return Object.FindObjectOfType<Move>();
 	}
 
-	// Holds (or lets go) the key, or, when x > 0, the mouse on that touch button with touch mode on.
-	static void Hold(KeyCode key, int x, int y, bool held)
+	// Holds (or lets go) the key, or, when x > 0, the mouse on that touch button with touch mode on
+	// (the 2D demo starts in it).
+	internal static void Hold(KeyCode key, int x, int y, bool held)
 	{
 		if (x == 0)
 		{
 			StandIn.HoldKey(key, held);
 			return;
 		}
-		Object.FindObjectOfType<Gui>().TouchButtonsEnabledLocal = true;
+		Gui gui = Object.FindObjectOfType<Gui>();
+		if (gui) gui.TouchButtonsEnabledLocal = true;
 		StandIn.SetMouse(x, y);
 		StandIn.HoldMouse(0, held);
 	}
@@ -126,13 +128,19 @@ public class CarDemoTests : StandInTest
 	public void FlipLiftsCarAndRightsEnsemble(int x, int y)
 	{
 		Move move = LoadDemo(0.5f);
+		FlipRights(x, y, move.Car, move.Ensemble);
+	}
+
+	// Flip held by key or button: a tilted ensemble is righted and the car lifted 0.2 on the next step.
+	internal static void FlipRights(int x, int y, GameObject car, GameObject ensemble)
+	{
 		Hold(KeyCode.Z, x, y, true);
 		StandIn.RunFrames(2);
-		move.Ensemble.transform.rotation = Quaternion.Euler(0f, 0f, 150f);
-		float height = move.Car.transform.position.y;
+		ensemble.transform.rotation = Quaternion.Euler(0f, 0f, 150f);
+		float height = car.transform.position.y;
 		StandIn.Frame();
-		Assert.Equal(height + 0.2f, move.Car.transform.position.y, 4);
-		Assert.True(move.Ensemble.transform.up == Vector3.up);
+		Assert.Equal(height + 0.2f, car.transform.position.y, 4);
+		Assert.True(ensemble.transform.up == Vector3.up);
 	}
 
 	[Theory]
@@ -140,14 +148,19 @@ public class CarDemoTests : StandInTest
 	[InlineData(ResetX, TopY)]
 	public void ResetReloadsTheLoadedLevel(int x, int y)
 	{
-		Move move = LoadDemo(0.5f);
+		Reloads(x, y, LoadDemo(0.5f), "Demo");
+	}
+
+	// Reset tapped by key or button: the car's scene is loaded again, with a new car.
+	internal static void Reloads(int x, int y, Component car, string scene)
+	{
 		Hold(KeyCode.R, x, y, true);
 		StandIn.Frame();
 		Hold(KeyCode.R, x, y, false);
 		StandIn.Frame();
-		Assert.False(move);
-		Assert.True(Object.FindObjectOfType<Move>());
-		Assert.Equal("Demo", Application.loadedLevelName);
+		Assert.False(car);
+		Assert.True(Object.FindObjectOfType(car.GetType()));
+		Assert.Equal(scene, Application.loadedLevelName);
 	}
 
 	[Theory]
