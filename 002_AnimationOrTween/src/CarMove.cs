@@ -291,7 +291,6 @@ public class CarMove : MonoBehaviour
         {
             CarBody.GetComponent<Rigidbody2D>().AddTorque(-direction *
                 rotationForce / 2);
-            setMovement(-1);
         }
     }
 

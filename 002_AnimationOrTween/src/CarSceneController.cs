@@ -215,6 +215,7 @@ public class CarSceneController : MonoBehaviour
             LevelManager.Instance.setLevelComplete(Application.loadedLevelName, 3, coins);
 
             won = true;
+            car.SendMessage("OnCarFinish", SendMessageOptions.DontRequireReceiver);
 
             // Если не отключены звуки в игре
             if (PlayerPrefs.GetInt("Sound", 1) == 1)
@@ -406,6 +407,7 @@ public class CarSceneController : MonoBehaviour
             bgWrap.parallaxInfo[i].car = car.CarBody.transform;
         }
 
+        carObject.SendMessage("Enable", SendMessageOptions.DontRequireReceiver);
         // Загружаем уровень повреждения машины
         if (PlayerPrefs.HasKey("Car" + PlayerPrefs.GetInt("CarNumber") + "damage"))
         {
@@ -443,6 +445,7 @@ public class CarSceneController : MonoBehaviour
         // Each repair adds 10 damage before respawning at the last checkpoint.
         Damage += 10;
         car.transform.GetChild(1).GetComponent<TuningParts>().ChangeDamageLevel(Damage);
+        car.SendMessage("OnCarFlip", SendMessageOptions.DontRequireReceiver);
         car.FlipCar(lastCheckpoint.position);
     }
 

@@ -7,7 +7,7 @@ public class EscapeButton : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{	
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			
 			// Scene "0" is the main menu, where Escape quits.
 			if(levelName == "0")//for main menu case

@@ -20,8 +20,7 @@ public class EscapeController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{	
-		// GetKey fires every frame the key is held, not once.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 			EscapePress ();
 	}
 

@@ -55,7 +55,7 @@ public class PartsSceneController : MonoBehaviour {
 			// Remembers the shown item so disable can hide it after the next slides in.
 			objectToDisable = CurrentItems[key];
 			// Wraps to 0 after the last child.
-			if(PlayerPrefs.GetInt("Car"+PlayerPrefs.GetInt("CarNumber")+key)==Items[key].transform.childCount-1||CurrentItems[key]==Items[key].transform.childCount-1)
+			if(CurrentItems[key]==Items[key].transform.childCount-1)
 				{CurrentItems[key] = 0;
 				Items[key].transform.GetChild (0).gameObject.GetComponent<SlideInFromBottom> ().Start();
 				

@@ -152,24 +152,31 @@ public class NavigationTests : FlowTest
 	[InlineData("Menu", false, "Menu")]
 	public void EscapeButtonQuitsOnTheMainMenuAndLoadsItsSceneElsewhere(string levelName, bool quits, string scene)
 	{
-		Scenes("Menu");
+		// The menu's own button quits: a press held over the load must not reach it.
+		StandIn.RegisterScene("Menu", () => Add<EscapeButton>("Escape").levelName = "0");
 		StandIn.RegisterScene("Game", () => Add<EscapeButton>("Escape").levelName = levelName);
 		Open("Game");
 		StandIn.HoldKey(KeyCode.Escape);
-		StandIn.RunFrames(2);
+		StandIn.RunFrames(3);
 		Assert.Equal(quits, StandIn.QuitCalled);
 		Assert.Equal(scene, Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void EscapeStepsFromPuzzleToLevelSelectToMainMenuAndNoFurther()
+	public void EachEscapePressStepsFromPuzzleToLevelSelectToMainMenuAndNoFurther()
 	{
 		foreach (string name in new[] { "RepairPuzzle", "RepairLevelSelect", "StartReworked" })
 			StandIn.RegisterScene(name, () => Add<EscapeController>("Escape"));
 		Open("RepairPuzzle");
-		StandIn.HoldKey(KeyCode.Escape);
-		var seen = Enumerable.Range(0, 4).Select(i => { StandIn.Frame(); return Application.loadedLevelName; }).ToArray();
-		Assert.Equal(new[] { "RepairPuzzle", "RepairLevelSelect", "StartReworked", "StartReworked" }, seen);
+		var seen = Enumerable.Range(0, 3).Select(i =>
+		{
+			StandIn.HoldKey(KeyCode.Escape);
+			StandIn.RunFrames(3);	// one press held over the load
+			StandIn.HoldKey(KeyCode.Escape, false);
+			StandIn.Frame();
+			return Application.loadedLevelName;
+		}).ToArray();
+		Assert.Equal(new[] { "RepairLevelSelect", "StartReworked", "StartReworked" }, seen);
 	}
 
 	[Fact]

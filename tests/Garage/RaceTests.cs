@@ -16,8 +16,8 @@ public class RaceTests : StandInTest
 
 	// The track: camera (CameraFollowCar, BGWrap child), three 10-wide layers, the cars, the game root
 	// (0 win screen with Panel/[Stars, Offers/[Upgrade, Buy, Fix]], 1 hud, 2 controls, 3 popup) and
-	// the controller (tag "controller").
-	static CarSceneController Race(int money, int cars = 2)
+	// the controller (tag "controller"); fit adds parts to each car.
+	static CarSceneController Race(int money, int cars = 2, System.Action<GameObject> fit = null)
 	{
 		CarSceneController c = null;
 		StandIn.RegisterScene("Track1", () =>
@@ -34,6 +34,7 @@ public class RaceTests : StandInTest
 			} };
 			Transform all = new GameObject("Cars").transform;
 			GameObject[] carObjects = Enumerable.Range(0, cars).Select(n => Garage.Car(all, n, true)).ToArray();
+			foreach (GameObject car in carObjects) fit?.Invoke(car);
 			GameObject root = new GameObject("GameRoot");
 			root.AddComponent<LevelLoader>();
 			GameObject win = Garage.Child(root.transform, "Win");
@@ -221,7 +222,7 @@ public class RaceTests : StandInTest
 	}
 
 	[Fact]
-	public void AirTestSwitchesTheCarIntoAndOutOfTheAir()
+	public void AirTestSwitchesTheCarIntoAndOutOfTheAirWhereTheButtonsOnlyTurnIt()
 	{
 		CarSceneController c = Race(0);
 		CarMove car = Car(c);
@@ -234,11 +235,18 @@ public class RaceTests : StandInTest
 			StandIn.Frame();
 			air.SendMessage("OnTriggerStay2D", ground);
 		}
-		c.carStop();
 		Assert.Equal(new Vector2(0.5f, 0f), car.rigidbody.centerOfMass);
 		// The step after the last contact still sees it; the next one finds the car in the air.
 		StandIn.RunFrames(2);
 		Assert.Equal(Vector2.zero, car.rigidbody.centerOfMass);
+		Rigidbody2D body = car.CarBody.GetComponent<Rigidbody2D>();
+		float spin = body.angularVelocity;
+		StandIn.Frame();
+		Assert.True(body.angularVelocity < spin);
+		c.showWin();	// the finish crossed in the air with forward held
+		StandIn.RunFrames(3);
+		Assert.True(c.gameRoot.transform.GetChild(0).gameObject.activeSelf);
+		c.carStop();
 		air.SendMessage("OnTriggerStay2D", ground);
 		Assert.Equal(new Vector2(0.5f, 0f), car.rigidbody.centerOfMass);
 	}
@@ -259,6 +267,21 @@ public class RaceTests : StandInTest
 		for (int i = 0; i < 3; i++)
 			Assert.Equal(i == offer, Offer(c, i).activeSelf);
 		Assert.Contains(GoogleAnalytics.SentHits, h => h.action == hit);
+	}
+
+	[Fact]
+	public void ARaceCarShowsItsSavedDamageStageAndAFlipOverRespawnAndTheFinishAdvanceIt()
+	{
+		PlayerPrefs.SetInt("CarDamage", 0);
+		CarSceneController c = Race(0, 2, car => CarDamageTests.Fit(car, 2));
+		CarDamageController d = Car(c).GetComponent<CarDamageController>();
+		Assert.Equal("dmg0", d.dmgSpriteRenderer.sprite.name);
+		c.FixCar();
+		Assert.Equal("dmg1", d.dmgSpriteRenderer.sprite.name);
+		Random.InitState(CarDamageTests.Seed(true));
+		c.showWin();
+		Assert.Equal(2, PlayerPrefs.GetInt("CarDamage"));
+		Assert.True(d.CarIsTotaled());
 	}
 
 	[Fact]
@@ -330,17 +353,23 @@ public class RaceTests : StandInTest
 	}
 }
 
-// Job 10: car damage stages (CarDamageController), run by the host as Unity messages.
+// Job 10: car damage stages (CarDamageController): its rules, run by the host as Unity messages.
 public class CarDamageTests : StandInTest
 {
-	static CarDamageController Car(int stages = 2)
+	// Damage stages on a car object, shown by its own renderer.
+	internal static CarDamageController Fit(GameObject go, int stages)
 	{
-		GameObject go = new GameObject("Car1");
 		CarDamageController d = go.AddComponent<CarDamageController>();
 		d.maxDmgStates = stages;
 		d.damageSprites = Enumerable.Range(0, stages + 1).Select(i => Garage.Sprite("dmg" + i)).ToList();
 		d.dmgSpriteRenderer = go.AddComponent<SpriteRenderer>();
 		d.dmgSpriteRenderer.sprite = Garage.Sprite("clean");
+		return d;
+	}
+
+	static CarDamageController Car(int stages = 2)
+	{
+		CarDamageController d = Fit(new GameObject("Car1"), stages);
 		d.Enable();
 		return d;
 	}
@@ -374,7 +403,7 @@ public class CarDamageTests : StandInTest
 	}
 
 	// A seed whose first Range(0, 100) roll is above 50 (allow) or not.
-	static int Seed(bool allow)
+	internal static int Seed(bool allow)
 	{
 		for (int s = 0; ; s++)
 		{

@@ -216,6 +216,11 @@ public class TuningTests : StandInTest
 		page.buyPart("rocket1", "rocket");
 		Assert.Equal(1, PlayerPrefs.GetInt("Car0rocket"));
 		Assert.Equal(10, MoneyManager.instance.GetMoney());
+		// The last rocket fitted: the row wraps to 0 and goes on to 1.
+		page.newPart("rocket");
+		page.disable("rocket");
+		Assert.True(Item(panel, 1, 1).activeSelf);
+		Assert.False(Item(panel, 1, 0).activeSelf);
 
 		page.buyPart("flag1", "flag");
 		Assert.Equal(10, MoneyManager.instance.GetMoney());
