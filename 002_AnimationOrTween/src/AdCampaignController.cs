@@ -105,14 +105,16 @@ public class AdCampaignController : MonoBehaviour {
 
     /// <summary>
     /// Weighted pick. With rates 5, 3, 2 the total is 10; a roll of 6 passes the first (6 - 5 = 1)
-    /// and 1 &lt; 3 picks the second. An installed app's rate is set to 0 in the shared list, so it
-    /// is left out of every later pick. Returns null for an empty list or when nothing is picked.
+    /// and 1 &lt; 3 picks the second. An installed app's rate is set to 0 in the shared list before
+    /// the roll, so it is left out of every pick. Returns null when no app is left to pick.
     /// </summary>
     CampaignBanner getAdBannerCampaign()
     {        
         int totalRates = 0;
         for (int i = 0; i < bannersList.Count; i++)
         {
+            if(appInstalled.isAppInstalled(bannersList[i].id))
+            	bannersList[i].rate = 0;
             totalRates += bannersList[i].rate;
 
         }
@@ -143,8 +145,8 @@ public class AdCampaignController : MonoBehaviour {
 	
     /// <summary>
     /// Fills up to ammount slots from a copy of the list. The copy holds the same banner objects,
-    /// so a rate set to 0 here also changes the originals. This game's own id is always given rate
-    /// 0 and passed over. Slots may stay null when the list runs out.
+    /// so a rate set to 0 here also changes the originals. This game's own id is given rate 0
+    /// before the roll and passed over. Slots may stay null when the list runs out.
     /// </summary>
     CampaignBanner[] getAdBannersCampaign(int ammount)
     {
@@ -156,6 +158,8 @@ public class AdCampaignController : MonoBehaviour {
             int totalRates = 0;
             for (int i = 0; i < copyOfBannersList.Count; i++)
             {
+                if(copyOfBannersList[i].id == Application.bundleIdentifier)
+                    copyOfBannersList[i].rate = 0;
                 totalRates += copyOfBannersList[i].rate;
 
             }

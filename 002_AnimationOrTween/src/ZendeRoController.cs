@@ -127,11 +127,10 @@ public class ZendeRoController : MonoBehaviour, IAdNetwork {
 			onAdLoaded(this, new AdEventParams(AdController.TypeOfAd.Iterstitial));
 		}
 		isLoaded = true;
-		isShown = false;
 
-		// A replaced texture is destroyed. The same texture delivered again is kept, because it is
-		// the one about to be shown.
-		if(loadedBanner != null && loadedBanner != adCampaignData.texture) {
+		// A replaced texture is destroyed unless it is on screen. The same texture delivered again
+		// is kept, because it is the one about to be shown.
+		if(loadedBanner != null && loadedBanner != adCampaignData.texture && !isShown) {
 			Destroy(loadedBanner);
 		}
 		loadedBanner = adCampaignData.texture;
@@ -239,6 +238,10 @@ public class ZendeRoController : MonoBehaviour, IAdNetwork {
 
 		for(int i = 0; i < graphicsRaycasters.Length; i++) {
 			graphicsRaycasters[i].gameObject.SetActive(true);
+		}
+
+		if(adDoneShowing != null) {
+			adDoneShowing(this, new AdEventParams(AdController.TypeOfAd.Iterstitial));
 		}
 	}
 }

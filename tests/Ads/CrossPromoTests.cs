@@ -75,6 +75,33 @@ public class CrossPromoTests : AdTest
 		Assert.Contains(Colouring, picks);
 	}
 
+	static string Banner(string id, int rate)
+	{
+		return "{\"platform\":\"android\",\"url\":\"" + id + "\",\"image\":\"http://ads.example/images/racer.png\",\"rate\":" + rate + "}";
+	}
+
+	// One app of the campaign installed, and this game, installed too, listed last with a large share.
+	[Fact]
+	public void EveryStartShowsTheBannerOfAnAppNotInstalled()
+	{
+		AdServer.Serve("api/v1/campaign/13", "{\"name\":\"C\",\"banners\":[" + Banner(Racer, 5) + "," + Banner(Puzzle, 3) + ","
+			+ Banner(Colouring, 2) + "," + Banner(Application.bundleIdentifier, 10) + "]}");
+		for (int seed = 0; seed < 8; seed++)
+		{
+			Restart();
+			StandIn.InstalledPackages.UnionWith(new[] { Colouring, Application.bundleIdentifier });
+			PlayerPrefs.SetInt("AppLaunchedTimes", 1);
+			Random.InitState(seed);
+			Assert.True(Menu("13").image.gameObject.activeSelf);
+			Assert.Contains(GoogleAnalytics.SentHits.Last().label, new[] { Racer, Puzzle });
+			Restart();
+			StandIn.InstalledPackages.UnionWith(new[] { Colouring, Application.bundleIdentifier });
+			Random.InitState(seed);
+			Assert.Contains(Fetcher("Early", 1, "13").getLoadedBanner().id, new[] { Racer, Puzzle });
+			NoExceptions();
+		}
+	}
+
 	// No campaign from the server ("{}": no banners), or its banner image missing: the image is hidden.
 	[Theory]
 	[InlineData("none", null)]

@@ -65,12 +65,33 @@ public class MediationTests : AdTest
 		Assert.Equal(new[] { "done" }, rec.Calls);
 		Assert.Null(GameObject.Find("_interstitial"));
 		inter.showInterstitial();
-		Assert.NotNull(GameObject.Find("_interstitial"));
+		AdServer.TakeRequests();
+		GameObject.Find("_interstitial/close").SendMessage("OnMouseDown");
+		Run(3);
+		Assert.Equal(new[] { "done", "done" }, rec.Calls);
+		Assert.Contains(AdServer.TakeRequests(), r => r.StartsWith("GET /images/"));	// the next one preloaded
 
 		video.showRewardVid();
 		Assert.Equal(1, Vungle.Plays);
-		Assert.Equal(new[] { "done", "reward", "videodone" }, rec.Calls);
+		Assert.Equal(new[] { "done", "done", "reward", "videodone" }, rec.Calls);
 		NoExceptions();
+	}
+
+	[Fact]
+	public void AnInterstitialLeftOnScreenAcrossTheSceneLoadKeepsItsImageWhileTheNextLoads()
+	{
+		Scene("1");
+		StandIn.RegisterScene("Level", () => Add<AdInterstitialHandler>("Inter"));
+		LevelLoader loader = Add<LevelLoader>("Loader");
+		loader.ShowInterstitial = true;
+		inter.showInterstitial();	// the first of every two requests shows nothing
+		loader.loadLevel(1);
+		Texture2D shown = GameObject.Find("_interstitial").GetComponent<SpriteRenderer>().sprite.texture;
+		AdServer.TakeRequests();
+		Run(12);
+		Assert.Equal("Level", Application.loadedLevelName);
+		Assert.Contains(AdServer.TakeRequests(), r => r.StartsWith("GET /images/"));
+		Assert.True(shown);
 	}
 
 	[Fact]
