@@ -20,9 +20,9 @@ public class ColorSample : MonoBehaviour
 
 		float min_x = sprite.transform.position.x - sprite.bounds.extents.x;
 		float max_x = sprite.transform.position.x + sprite.bounds.extents.x;
-		// min_y is the top edge, so normalized y runs from 0 at the top to 1 at the bottom.
-		float min_y = sprite.transform.position.y + sprite.bounds.extents.y;
-		float max_y = sprite.transform.position.y - sprite.bounds.extents.y;
+		// min_y is the bottom edge, as GetPixel counts y from the bottom.
+		float min_y = sprite.transform.position.y - sprite.bounds.extents.y;
+		float max_y = sprite.transform.position.y + sprite.bounds.extents.y;
 
 		Vector2 normalizedPoint = new Vector2(normalize(point.x, min_x, max_x), normalize(point.y, min_y, max_y));
 

@@ -33,21 +33,28 @@ public class PopupCollider : MonoBehaviour {
             // is running, so a close never overlaps another.
             if ((openAnimationFinished) && (hideAnimationFinished))
             {
-                // The popup's state is saved before the close tween so deactivate can restore it
-                // for the next open.
-                savedAlpha = popup.GetComponent<CanvasGroup>().alpha;
-                savedPos = popup.transform.position;
-                savedEuler = popup.transform.eulerAngles;
-                savedScale = popup.transform.localScale;
+                saveState();
                 hideAnimationFinished = false;
                 TweenAnimation.animateUI(popup, closeAnimation.animationUI, closeAnimation.animationTime, 0, onCloseDone, closeAnimation.pauseIdle);
             }
         }
         else
         {
+            saveState();
             deactivate();
         }
 	}
+
+    /// <summary>
+    /// The popup's state is saved before it closes so deactivate can restore it for the next open.
+    /// </summary>
+    void saveState()
+    {
+        savedAlpha = popup.GetComponent<CanvasGroup>().alpha;
+        savedPos = popup.transform.position;
+        savedEuler = popup.transform.eulerAngles;
+        savedScale = popup.transform.localScale;
+    }
 
     public void onOpenDone() {
         openAnimationFinished = true;

@@ -74,7 +74,8 @@ namespace DG.Tweening
 			{
 				loop = 0; pos = 0f; end = true; steps = 1;
 			}
-			else if (loops >= 0 && t >= duration * loops)
+			// Within 1e-5 of its end a tween is done, as a WaitForSeconds of its length is over then.
+			else if (loops >= 0 && t >= duration * loops - 1e-5f)
 			{
 				loop = loops - 1; pos = duration; end = true; steps = loops;
 			}

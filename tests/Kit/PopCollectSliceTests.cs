@@ -67,6 +67,30 @@ public class PopCollectSliceTests : StandInTest
 		Assert.True(Flying() <= left);
 	}
 
+	[Theory]
+	[InlineData(ImplementedAnimations.BounceOut)]
+	[InlineData(ImplementedAnimations.FadeOut)]
+	public void APoppedObjectGoesBackToThePoolWithItsScaleAndColour(ImplementedAnimations death)
+	{
+		SpawnManager spawner = null;
+		StandIn.Build(() =>
+		{
+			Kit.Stage();
+			spawner = new GameObject("Spawner").AddComponent<SpawnManager>();
+			PoppableObject bee = Balloon("Bee");
+			bee.deathAnim.animation = death;
+			bee.deathAnim.animationTime = 0.3f;
+			spawner.popOb.Add(bee.gameObject);
+		});
+		StandIn.Frame();
+		PoppableObject p = Object.FindObjectOfType<PoppableObject>();
+		Kit.Send(p, "OnMouseDown");
+		StandIn.RunSeconds(0.4f);
+		Assert.Contains(p.gameObject, spawner.loadedOb);
+		Assert.Equal(Vector3.one, p.transform.localScale);
+		Assert.Equal(Color.white, p.GetComponent<SpriteRenderer>().color);
+	}
+
 	[Fact]
 	public void EscapingCostsPointsAndATappedParentReleasesItsChildWhereItDied()
 	{

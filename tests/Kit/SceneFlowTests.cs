@@ -81,6 +81,18 @@ public class SceneFlowTests : StandInTest
 		Assert.Equal(expected, Application.loadedLevelName);
 	}
 
+	// The scene's popup collider (hidden until a popup opens) and an image that opens the popup on a click.
+	static ImageObject WithPopup(GameScene gs, GameObject popup)
+	{
+		gs.popupCollider = new GameObject("PopupCollider").AddComponent<PopupCollider>();
+		gs.popupCollider.gameObject.SetActive(false);
+		ImageObject io = Kit.Image("Dog", Vector3.zero);
+		io.elementInfo.showPopupOnClick = true;
+		io.elementInfo.popup = popup;
+		popup.SetActive(false);
+		return io;
+	}
+
 	[Fact]
 	public void ClickAnimatesOnceAtATimeWithSoundParticlesAndPopupThatClosesAndRestores()
 	{
@@ -88,17 +100,12 @@ public class SceneFlowTests : StandInTest
 		GameObject popup = null;
 		Kit.Built(gs =>
 		{
-			gs.popupCollider = new GameObject("PopupCollider").AddComponent<PopupCollider>();
-			gs.popupCollider.gameObject.SetActive(false);
-			io = Kit.Image("Dog", Vector3.zero);
+			io = WithPopup(gs, popup = Kit.Ui("Popup"));
 			ElementInfo e = io.elementInfo;
 			e.clickAnimation.animation = ImplementedAnimations.Pulsate;
 			e.clickAnimation.animationTime = 0.5f;
 			e.clickSound.clip = Kit.Clip(1f);
 			e.onClick.particleObject = Kit.ParticlePrefab("Stars");
-			e.showPopupOnClick = true;
-			e.popup = popup = Kit.Ui("Popup");
-			popup.SetActive(false);
 			e.popupShowAnimation.animationUI = ImplementedUIAnimations.FadeIn;
 			e.popupShowAnimation.animationTime = 0.2f;
 			e.popupHideAnimation.animationUI = ImplementedUIAnimations.BounceOut;
@@ -131,6 +138,27 @@ public class SceneFlowTests : StandInTest
 		StandIn.RunSeconds(0.3f);
 		Assert.Equal(1f, io.transform.localScale.x, 3);
 		Assert.True(io.clickAnimationFinished);
+	}
+
+	[Fact]
+	public void APopupWithoutACloseAnimationClosesAndOpensAgainAsItWas()
+	{
+		ImageObject io = null;
+		GameObject popup = null;
+		Kit.Built(gs =>
+		{
+			io = WithPopup(gs, popup = Kit.Ui("Popup"));
+			popup.transform.position = new Vector3(2f, 1f, 0f);
+		});
+		StandIn.Frame();
+		Kit.Send(io, "OnMouseDown");
+		Kit.Send(GameScene.instance.popupCollider, "OnMouseDown");
+		Assert.False(popup.activeSelf);
+		Kit.Send(io, "OnMouseDown");
+		Assert.True(popup.activeSelf);
+		Assert.Equal(1f, popup.GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(Vector3.one, popup.transform.localScale);
+		Assert.Equal(2f, popup.transform.position.x);
 	}
 
 	[Fact]

@@ -32,12 +32,12 @@ public class TapColorDressTests : StandInTest
 		Kit.Built(gs =>
 		{
 			gs.colorSample = new GameObject("Sample").AddComponent<SpriteRenderer>();
-			// Four vertical bands of 25 pixels (red, green, blue, yellow), 4 x 4 units at (0, 2).
-			Color[] bands = { Color.red, Color.green, Color.blue, Color.yellow };
+			// Four quadrants (red, green on top; blue, yellow below), 4 x 4 units at (0, 2).
+			Color[] quadrants = { Color.red, Color.green, Color.blue, Color.yellow };
 			Texture2D tex = new Texture2D(100, 100);
 			for (int y = 0; y < 100; y++)
 				for (int x = 0; x < 100; x++)
-					tex.SetPixel(x, y, bands[x / 25]);
+					tex.SetPixel(x, y, quadrants[(y < 50 ? 2 : 0) + x / 50]);
 			GameObject p = new GameObject("Palette");
 			p.transform.position = new Vector3(0f, 2f, 0f);
 			palette = p.AddComponent<SpriteRenderer>();
@@ -47,12 +47,15 @@ public class TapColorDressTests : StandInTest
 			hat = Kit.Image("Hat", new Vector3(0f, -3f, 0f)).gameObject.AddComponent<ColorObject>();
 		});
 		StandIn.Frame();
-		Kit.MouseAt(0.5f, 2f);	// the middle of the third band
+		Kit.MouseAt(-1f, 3f);	// top left
 		Kit.Send(palette, "OnMouseDown");
-		Assert.Equal(Color.blue, GameScene.instance.getSelectedColor());
-		Assert.Equal(Color.blue, GameScene.instance.colorSample.color);
+		Assert.Equal(Color.red, GameScene.instance.getSelectedColor());
+		Kit.MouseAt(1f, 1f);	// bottom right
+		Kit.Send(palette, "OnMouseDown");
+		Assert.Equal(Color.yellow, GameScene.instance.getSelectedColor());
+		Assert.Equal(Color.yellow, GameScene.instance.colorSample.color);
 		Kit.Send(hat, "OnMouseDown");
-		Assert.Equal(Color.blue, hat.GetComponent<SpriteRenderer>().color);
+		Assert.Equal(Color.yellow, hat.GetComponent<SpriteRenderer>().color);
 	}
 
 	// A UI prefab whose graphic sits on a RectTransform child.

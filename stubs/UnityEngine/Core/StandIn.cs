@@ -159,8 +159,8 @@ namespace UnityEngine
 			Time.deltaTime = frameDelta;
 			StartPending();
 			Broadcast("Update");
-			StepCoroutines(false);
 			UpdateTweens();
+			StepCoroutines(false);
 			UpdateLibraries();
 			Updating?.Invoke();
 			Broadcast("LateUpdate");
