@@ -8,8 +8,6 @@ public class CheckForGameOver : MonoBehaviour
 
 	void OnCollisionStay (Collision collision)
 	{
-		// Contact time only accumulates and nothing here resets it, so separate contacts add up to
-		// the limit.
 		CollisionDuration = CollisionDuration + Time.deltaTime;
 		if (CollisionDuration >= TimeToGameOver){
 			// Reloading the scene discards this object, so setting the flag afterwards has no
@@ -18,5 +16,10 @@ public class CheckForGameOver : MonoBehaviour
 			IsGameOver = true;
 			Debug.Log("GameOver!");
 		}
+	}
+
+	void OnCollisionExit (Collision collision)
+	{
+		CollisionDuration = 0;
 	}
 }

@@ -235,6 +235,8 @@ public class CarDemoTests : StandInTest
 		Move move = LoadDemo(0.5f);
 		var hit = new Collision(new GameObject("Ground").AddComponent<BoxCollider>());
 		Touch(move.CarBody, "OnCollisionStay", hit, 4.8f);
+		move.CarBody.SendMessage("OnCollisionExit", hit);
+		Touch(move.CarBody, "OnCollisionStay", hit, 4.8f);
 		Assert.True(move);
 		Touch(move.CarBody, "OnCollisionStay", hit, 0.4f);
 		Assert.False(move);
