@@ -172,7 +172,7 @@ public class AdCampaignController : MonoBehaviour {
 					copyOfBannersList[i].rate = 0;
 					continue;
 				}
-				if (roll <= copyOfBannersList[i].rate)
+				if (roll < copyOfBannersList[i].rate)
                 {
 					if(copyOfBannersList[i].isInstalled)
 					{
@@ -320,6 +320,10 @@ public class AdCampaignController : MonoBehaviour {
             {
                 onBannerLoaded[i].Invoke(this, new AdCampaignData(loadedBanners[bannerNumber].texture));
             }
+            if (openOnLoad)
+            {
+                openBanner(bannerNumber);
+            }
         }
     }
 
@@ -353,6 +357,10 @@ public class AdCampaignController : MonoBehaviour {
 			for (int i = onBannerLoaded.Count - 1; i >= 0; i--)
             {
                 onBannerLoaded[i].Invoke(this, new AdCampaignData(loadedBanner.texture));
+            }
+            if (openOnLoad)
+            {
+            	openBanner ();
             }
 		}
 	}
@@ -399,7 +407,7 @@ public class AdCampaignController : MonoBehaviour {
             return;
         }
         openOnLoad = false;
-        if (loadedBanners[bannerNumber] != null)
+        if (loadedBanners != null && loadedBanners[bannerNumber] != null)
         {
 
             if (AdController.instance.useGoogleAnalytics)

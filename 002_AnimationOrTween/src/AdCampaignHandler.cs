@@ -42,7 +42,8 @@ public class AdCampaignHandler : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reports the show, then wraps the downloaded texture in a sprite pivoted at its centre.
+	/// Reports the show, then wraps the downloaded texture in a sprite pivoted at its centre and
+	/// shows the image again if a failed load had hidden it.
 	/// </summary>
 	public void bannerLoaded(object sender, AdCampaignData texData){
 		try{
@@ -50,6 +51,7 @@ public class AdCampaignHandler : MonoBehaviour {
 
 			Sprite loadedImage = Sprite.Create(texData.texture, new Rect (0, 0, texData.texture.width, texData.texture.height), Vector2.one / 2);
 			image.sprite = loadedImage;
+			image.gameObject.SetActive(true);
 		}
 		catch{
 			// If anything above throws, this handler stops listening for later banner loads.
@@ -69,8 +71,13 @@ public class AdCampaignHandler : MonoBehaviour {
 		}
 	}
 
-	public void OnDestory(){
-		adCampaignController.unsubscribeToBannerLoaded (bannerLoaded);
-		adCampaignController.unsubscribeToBannerFailedToLoad (bannerFailedToLoad);
+	/// <summary>
+	/// Only a handler that subscribed in Start has handlers to take back.
+	/// </summary>
+	public void OnDestroy(){
+		if (alreadySubbed) {
+			adCampaignController.unsubscribeToBannerLoaded (bannerLoaded);
+			adCampaignController.unsubscribeToBannerFailedToLoad (bannerFailedToLoad);
+		}
 	}
 }

@@ -273,7 +273,7 @@ public class AdController : MonoBehaviour {
 			else
 			{
 				data = 
-					"{\"game_name\": \"Bublle\",\"screens\": [{\"name\": \"1\",\"campaign_setting_id\": 1,\"session_number\": 2,\"first_show_seconds\": 120,\"show_seconds\": 130},{\"sceneName\": \"Testing\",\"campaign_setting_id\": 1,\"session_number\": 12,\"first_show_seconds\": 24,\"show_seconds\": 16}]}";
+					"{\"game_name\": \"Bublle\",\"screens\": [{\"name\": \"1\",\"campaign_setting_id\": 1,\"session_number\": 2,\"first_show_seconds\": 120,\"show_seconds\": 130},{\"name\": \"Testing\",\"campaign_setting_id\": 1,\"session_number\": 12,\"first_show_seconds\": 24,\"show_seconds\": 16}]}";
 				Debug.Log(www.error);
 			}
 			
@@ -464,15 +464,15 @@ public class AdController : MonoBehaviour {
 			return;
 		}
 
+		if (currSelectedInterstitial == null)
+		{
+			loadInterstitial();
+		}
+
 		if (isInterstitialLoading)
 		{
 			showInterstitialOnLoad = true;
 			return;
-		}
-
-		if (currSelectedInterstitial == null)
-		{
-			loadInterstitial();
 		}
 
 		if (currSelectedInterstitial == null)
@@ -533,15 +533,15 @@ public class AdController : MonoBehaviour {
 			return;
 		}
 
+		if (currSelectedRewardVid == null)
+		{
+			loadRewardVid();
+		}
+
 		if (isRewardVideoLoading)
 		{
 			showRewardVideoOnLoad = true;
 			return;
-		}
-
-		if (currSelectedRewardVid == null)
-		{
-			loadRewardVid();
 		}
 
 		if (currSelectedRewardVid == null)
@@ -555,15 +555,15 @@ public class AdController : MonoBehaviour {
 
 	public void showForcedInterstitial()
 	{
+		if (currSelectedInterstitial == null)
+		{
+			loadInterstitial();
+		}
+
 		if (isInterstitialLoading)
 		{
 			showForceInterstitialOnLoad = true;
 			return;
-		}
-		
-		if (currSelectedInterstitial == null)
-		{
-			loadInterstitial();
 		}
 
 		if (currSelectedInterstitial == null)

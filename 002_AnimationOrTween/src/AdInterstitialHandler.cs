@@ -56,13 +56,18 @@ public class AdInterstitialHandler : MonoBehaviour {
 
 	/// <summary>
 	/// With no ad or a system not ready, the done actions run at once so the game flow still
-	/// continues.
+	/// continues. After a no-ad answer a new load is asked for, so a later show may play one.
 	/// </summary>
 	public void showInterstitial(){
         if (noAd || !adController.isReady)
         {
             Debug.Log("No ad");
             Message.Execute(executeOnDone, true);
+            if (noAd)
+            {
+                noAd = false;
+                adController.loadInterstitial();
+            }
             return;
         }
 		adController.showInterstitial ();
@@ -84,8 +89,7 @@ public class AdInterstitialHandler : MonoBehaviour {
 	}
 
     /// <summary>
-    /// noAd is never cleared in this class, so once set every later show goes straight to the done
-    /// actions.
+    /// noAd holds until the next show, which goes straight to the done actions and loads again.
     /// </summary>
     private void onNoAd(object obj, AdEventParams adEvent)
     {

@@ -59,11 +59,17 @@ public class AdRewardVideoHandler : MonoBehaviour {
 	}
 	
 	public void showRewardVid(){
-		// With no ad or a system not ready, the no-ad actions run at once instead of the video.
+		// With no ad or a system not ready, the no-ad actions run at once instead of the video;
+		// after a no-ad answer a new load is asked for, so a later show may play one.
 		if (noAd || !adController.isReady)
         {
             Debug.Log("No ad");
             Message.Execute(executeOnNoAd, true);
+            if (noAd)
+            {
+                noAd = false;
+                adController.loadRewardVid();
+            }
             return;
         }
         Debug.Log("Load ad");
@@ -90,7 +96,7 @@ public class AdRewardVideoHandler : MonoBehaviour {
 
     /// <summary>
     /// The no-ad actions run only while a show is pending, so a failed preload alone triggers
-    /// nothing; noAd stays set afterwards.
+    /// nothing; noAd stays set until the next show.
     /// </summary>
     private void onNoAd(object obj, AdEventParams adEvent)
     {

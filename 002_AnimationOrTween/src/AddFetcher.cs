@@ -261,7 +261,7 @@ public class AddFetcher : MonoBehaviour {
 
     /// <summary>
     /// The click is reported first. An installed app is launched through the Android package
-    /// manager; otherwise, or if getting the intent throws, the store page opens.
+    /// manager; otherwise, or if there is no launch intent, the store page opens.
     /// </summary>
     void OnMouseDown()
     {
@@ -282,14 +282,19 @@ public class AddFetcher : MonoBehaviour {
             catch (Exception e)
             {
                 Debug.Log("banner clicked - app launch did not work. Exception: " + e.Message);
-                RedirectToUrl();
-                return;
             }
-            ca.Call("startActivity", launchIntent);
+            if (launchIntent != null)
+            {
+                ca.Call("startActivity", launchIntent);
+                launchIntent.Dispose();
+            }
+            else
+            {
+                RedirectToUrl();
+            }
             jc.Dispose();
             ca.Dispose();
             packageManager.Dispose();
-            launchIntent.Dispose();
             
         }
         else
@@ -300,10 +305,14 @@ public class AddFetcher : MonoBehaviour {
     }
 
     /// <summary>
-    /// Posts the current banner's url and the campaign name; the response is not read.
+    /// Posts the current banner's url and the campaign name once getBanners has set the banners;
+    /// the response is not read.
     /// </summary>
     public IEnumerator UpdateAdStatus(string request)
     {
+        while (loadedBanners == null)
+            yield return new WaitForSeconds(0.1f);
+
         WWWForm form = new WWWForm();
         CampaignBanner banner = this.getLoadedBanner();
         String campaing_name = GameObject.Find("MobileAd").GetComponent<AdCampaignController>().Name;

@@ -149,6 +149,10 @@ public class ZendeRoController : MonoBehaviour, IAdNetwork {
 	}
 
 	private void displayInterstitial() {
+		// One interstitial at a time: a second would hide the raycasters the first keeps.
+		if(isShown) {
+			return;
+		}
 
 		// Deactivating the raycasters' objects stops taps reaching the game UI behind the ad. The
 		// array is kept so adClosed can reactivate them.

@@ -116,6 +116,46 @@ public class CrossPromoTests : AdTest
 	}
 
 	[Fact]
+	public void ABannerLoadedAfterAFailedOneShowsTheImageAgain()
+	{
+		AdServer.Serve("api/v1/campaign/15", Broken.Replace("]}", "," + Banner(Racer, 1) + "]}"));
+		PlayerPrefs.SetInt("AppLaunchedTimes", 1);
+		int Seed(int roll) { int s = 0; do Random.InitState(++s); while (Random.Range(0, 2) != roll); return s; }
+		Random.InitState(Seed(0));
+		AdCampaignHandler h = Menu("15");
+		Assert.False(h.image.gameObject.activeSelf);
+		Random.InitState(Seed(1));
+		h.loadAdCampaign();
+		Run(3);
+		Assert.True(h.image.gameObject.activeSelf);
+	}
+
+	// A handler gone with its scene reports no show of a banner loaded later.
+	[Fact]
+	public void AHandlerGoneWithItsSceneStopsListening()
+	{
+		PlayerPrefs.SetInt("AppLaunchedTimes", 1);
+		Menu();
+		Open("Next", () => { });
+		int hits = GoogleAnalytics.SentHits.Count;
+		AdController.instance.getAdCampaignController().loadBanner();
+		Run(3);
+		Assert.Equal(hits, GoogleAnalytics.SentHits.Count);
+		NoExceptions();
+	}
+
+	// Opened by number before any banner loaded: the store opens once one arrives, never a zero-rate one.
+	[Fact]
+	public void ANumberedBannerOpenedBeforeAnyLoadedOpensOnceOneArrives()
+	{
+		AdServer.Serve("api/v1/campaign/16", "{\"name\":\"E\",\"banners\":[" + Banner(Puzzle, 0) + "," + Banner(Racer, 1) + "]}");
+		Menu("16");
+		AdController.instance.getAdCampaignController().openBanner(0);
+		Run(3);
+		Assert.Equal(new[] { Store + Racer }, StandIn.OpenedUrls);
+	}
+
+	[Fact]
 	public void AClickBeforeAnyBannerLoadedOpensTheStoreOnceOneArrives()
 	{
 		AdCampaignHandler h = Menu();
@@ -143,6 +183,8 @@ public class CrossPromoTests : AdTest
 			show.sneaky = z;
 		});
 		show.showAd();
+		Run(3);
+		show.showAd();	// a second request while one is up
 		Run(3);
 		GameObject ad = GameObject.Find("_interstitial");
 		Assert.Equal("_adCamera", ad.transform.parent.name);

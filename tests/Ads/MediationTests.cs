@@ -183,6 +183,43 @@ public class MediationTests : AdTest
 	}
 
 	[Fact]
+	public void AShowAskedWithNothingLoadedWaitsForTheLoad()
+	{
+		FakeNetwork a = null;
+		Scene(Config("defer", 1, 0, Net("admob", 1, 0, 1)), c => { c.eventFailedTimeOut = 1; a = Fake(c, "admob", ""); }, false);
+		ac.showInterstitial();
+		ac.showRewardVid();
+		Assert.Equal(0, a.Count("showInterstitial") + a.Count("showRewardVideo"));
+		a.answer = "loaded";
+		RunSeconds(1.1f);	// the silent load times out and the retry loads
+		Assert.Equal(1, a.Count("showInterstitial"));
+		Assert.Equal(1, a.Count("showRewardVideo"));
+	}
+
+	// A no-ad answer to the preloads: the next shows run their no-ad actions and load again, so later ones play.
+	[Fact]
+	public void AfterANoAdAnswerTheHandlersLoadAgain()
+	{
+		FakeNetwork b = null;
+		Scene(Config("nofill", 1, 0, Net("admob", 1000, 0, 1000) + "," + Net("chartboost", 1, 0, 1)), c =>
+		{
+			c.eventFailedTimeOut = 1;
+			Fake(c, "admob", "failed");
+			b = Fake(c, "chartboost", "");
+		});
+		RunSeconds(1.1f);
+		Assert.Equal(2, noAd.Count);
+		b.answer = "loaded";
+		for (int i = 0; i < 2; i++)
+		{
+			inter.showInterstitial();
+			video.showRewardVid();
+		}
+		Assert.Equal(1, b.Count("showInterstitial"));
+		Assert.Equal(new[] { "done", "noad", "done", "reward", "videodone" }, rec.Calls);
+	}
+
+	[Fact]
 	public void ANetworkIsRemovedAfterRemoveAdOnFailsFailures()
 	{
 		FakeNetwork a = null, b = null;
