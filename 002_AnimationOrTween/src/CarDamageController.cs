@@ -31,7 +31,8 @@ public class CarDamageController : MonoBehaviour {
 			PlayerPrefs.SetInt(pprefsKey, carDmgState);
 		}
 
-		if (maxDmgStates > damageSprites.Count)
+		// Stages run from 0 to maxDmgStates, one sprite each.
+		if (maxDmgStates >= damageSprites.Count)
 		{
 			Debug.LogError("There are more damage states than damage sprites.");
 			return;
@@ -91,8 +92,8 @@ public class CarDamageController : MonoBehaviour {
 	public void resetDamage()
 	{
         dmgSpriteRenderer.sprite = null;
-        // Stores 0, not -1, so the next Enable shows damageSprites[0].
-        carDmgState = 0;
+        // Stores -1, undamaged, so the next Enable shows no damage sprite.
+        carDmgState = -1;
         PlayerPrefs.SetInt(pprefsKey, carDmgState);
 	}
 }

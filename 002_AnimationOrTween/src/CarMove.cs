@@ -185,6 +185,7 @@ public class CarMove : MonoBehaviour
     {
         Vector3 newForce = SmokeEmmiter.force;
         newForce.Set(SmokeEmmiter.force.x, Velocity * 20, SmokeEmmiter.force.z); // Изменения х не происходит
+        SmokeEmmiter.force = newForce;
     }
 
     #region Public

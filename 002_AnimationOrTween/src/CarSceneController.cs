@@ -295,12 +295,12 @@ public class CarSceneController : MonoBehaviour
             else
                 PlayerPrefs.SetFloat("Car" + PlayerPrefs.GetInt("CarNumber") + "dirt", 1.0f);
 
-            // Each finished race adds 5 damage while damage is under 30. The result is then added
-            // to the stored value for this car.
+            // Each finished race adds 5 damage while damage is under 30. Damage started from the
+            // stored value for this car, so the result replaces it.
             if (Damage < 30.0f)
                 Damage += 5;
             
-            PlayerPrefs.SetFloat("Car" + PlayerPrefs.GetInt("CarNumber") + "damage", PlayerPrefs.GetFloat("Car" + PlayerPrefs.GetInt("CarNumber") + "damage") + Damage);
+            PlayerPrefs.SetFloat("Car" + PlayerPrefs.GetInt("CarNumber") + "damage", Damage);
             // Stops MakeDirty so the dirt value stops rising after the finish.
             StopCoroutine(LastCoroutine);
         }

@@ -45,8 +45,8 @@ public class LoadCar : MonoBehaviour
 						PlayerPrefs.SetInt("Car2spray",0);
 						PlayerPrefs.SetInt("Car3spray",5);
 						CarView.SetActive(true);
-						PlayerPrefs.SetInt ("CarNumber", 0);
 						SpawnSelectedCar (0);
+						PlayerPrefs.SetInt ("CarNumber", 0);
 					}
 			// Older saves lacking Car0unlocked still get car 0 and the first purchase price.
 			if(!PlayerPrefs.HasKey("Car0unlocked"))//visada turi buti neatrakinta antroji masina vos tik sukurus save'a
@@ -70,8 +70,7 @@ public class LoadCar : MonoBehaviour
 	/// </summary>
 	public void SpawnSelectedCar(int numberOfCar)
 	{
-		// This branch only runs before CarNumber exists, since Start sets the key before calling
-		// here.
+		// This branch runs on a fresh save, before CarNumber exists.
 		if(PlayerPrefs.HasKey("CarNumber")==false&&PlayerPrefs.GetInt("Car"+numberOfCar+"unlocked")==1)
 		{
 			GameObject go = CarView.transform.GetChild(numberOfCar).gameObject;

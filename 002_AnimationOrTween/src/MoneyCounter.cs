@@ -48,7 +48,7 @@ public class MoneyCounter : MonoBehaviour
 
 		Camera[] cameras = FindObjectsOfType<Camera>();
 		Camera highestOne = null;
-		float lastHighestDepth = 9999.0f;
+		float lastHighestDepth = -9999.0f;
 
 
 			// In the Tuning scene, or without a GameScene, no camera is chosen and the canvas gets
@@ -62,7 +62,7 @@ public class MoneyCounter : MonoBehaviour
 					var cHasUI = (camera.cullingMask & (1 << 5)) > 0;
 
 					// Check if this is the highest depth one
-					if (cHasUI && camera.depth < lastHighestDepth)
+					if (cHasUI && camera.depth > lastHighestDepth)
 					{
 						highestOne = camera;
 						lastHighestDepth = camera.depth;
@@ -82,7 +82,9 @@ public class MoneyCounter : MonoBehaviour
 		if (lastMoneyAmmount != money)
 		{
 
-			// Changes of up to 2 coins show at once; larger ones count over 0.8 seconds.
+			// Changes of up to 2 coins show at once; larger ones count over 0.8 seconds. A count
+			// still running is stopped so it cannot write its older target later.
+			StopAllCoroutines();
 			if (Mathf.Abs(money - lastMoneyAmmount) <= 2) //2 - max ammount of money taken/earned in some instances. 
 			InstantNumberChange(money);
 			else

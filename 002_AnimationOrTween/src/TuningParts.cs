@@ -166,9 +166,7 @@ public class TuningParts : MonoBehaviour
 
 	public void ChangeDamageLevel ()
 	{
-		// Checks for the "dirt" key but reads "damage". If only "dirt" exists, GetFloat returns 0
-		// and the smoke stops.
-		if (PlayerPrefs.HasKey ("Car" + transform.parent.parent.GetSiblingIndex () + "dirt")) {
+		if (PlayerPrefs.HasKey ("Car" + transform.parent.parent.GetSiblingIndex () + "damage")) {
 			ParticleSystem.EmissionModule particle = Smoke.GetComponent<ParticleSystem> ().emission;
 			particle.rateOverTime = PlayerPrefs.GetFloat ("Car" + transform.parent.parent.GetSiblingIndex () + "damage");
 		}

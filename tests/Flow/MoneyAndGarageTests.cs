@@ -80,6 +80,11 @@ public class MoneyAndGarageTests : FlowTest
 		Assert.Equal("102", Shown);
 		StandIn.RunSeconds(0.8f);
 		Assert.Equal("105", Shown);
+		Money.AddMoney(50);
+		StandIn.Frame();
+		Money.AddMoney(1);	// shown at once; the count to 155 must not end on it
+		StandIn.RunSeconds(0.9f);
+		Assert.Equal("156", Shown);
 	}
 
 	[Fact]

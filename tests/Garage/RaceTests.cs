@@ -292,8 +292,7 @@ public class RaceTests : StandInTest
 		PlayerPrefs.SetFloat("Car1dirt", 1.5f);
 		CarSceneController c = Race(0);
 		c.showWin();
-		// Stored 10, plus 5 for the race, added to the stored value as the code's comment says.
-		Assert.Equal(25f, PlayerPrefs.GetFloat("Car1damage"));
+		Assert.Equal(15f, PlayerPrefs.GetFloat("Car1damage"));	// stored 10, plus 5 for the race
 		Assert.Equal(1f, PlayerPrefs.GetFloat("Car1dirt"));
 		Assert.False(PlayerPrefs.HasKey("Car0damage") || PlayerPrefs.HasKey("Car0dirt"));
 		Assert.True(Offer(c, 2).activeSelf);
@@ -399,7 +398,16 @@ public class CarDamageTests : StandInTest
 		Assert.Equal("dmg1", d.dmgSpriteRenderer.sprite.name);
 		d.resetDamage();
 		Assert.Null(d.dmgSpriteRenderer.sprite);
-		Assert.Equal(0, PlayerPrefs.GetInt("Car1Damage"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("Car1Damage"));
+	}
+
+	[Fact]
+	public void AListWithoutASpriteForTheLastStageIsReported()
+	{
+		CarDamageController d = Fit(new GameObject("Car1"), 2);
+		d.damageSprites.RemoveAt(2);
+		d.Enable();
+		Assert.Contains("Error: There are more damage states than damage sprites.", StandIn.Logs);
 	}
 
 	// A seed whose first Range(0, 100) roll is above 50 (allow) or not.

@@ -254,6 +254,7 @@ public class TuningTests : StandInTest
 		PlayerPrefs.SetInt("Car1rocket", 1);
 		PlayerPrefs.SetFloat("Car1dirt", 0.6f);
 		PlayerPrefs.SetFloat("Car1damage", 12f);
+		PlayerPrefs.SetFloat("Car0dirt", 0f);
 		Transform cars = null;
 		StandIn.Build(() => cars = Cars(2));
 		Transform body = cars.GetChild(1).GetChild(1).GetChild(1);
@@ -263,7 +264,7 @@ public class TuningTests : StandInTest
 		foreach (Transform mud in new[] { body.GetChild(6).GetChild(0), body.GetChild(6).GetChild(1), body.GetChild(0).GetChild(0), body.GetChild(1).GetChild(0) })
 			Assert.Equal(new Color(0.4f, 0.3f, 0.2f, 0.6f), mud.GetComponent<SpriteRenderer>().color);
 		Assert.Equal(12f, body.GetChild(7).GetComponent<ParticleSystem>().emission.rateOverTime.constant);
-		// Car 0 has nothing saved: its sprites and smoke stay as built.
+		// Car 0 has only its dirt saved: its sprites and smoke stay as built.
 		Transform other = cars.GetChild(0).GetChild(1).GetChild(1);
 		Assert.Null(other.GetChild(3).GetComponent<SpriteRenderer>().sprite);
 		Assert.Equal(10f, other.GetChild(7).GetComponent<ParticleSystem>().emission.rateOverTime.constant);
