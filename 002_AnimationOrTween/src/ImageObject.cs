@@ -283,7 +283,7 @@ public class ImageObject : MonoBehaviour
             PopupCollider scriptPopupCollider = GameScene.instance.popupCollider;
 
             // A new popup opens only after the previous one has finished hiding.
-            if (elementInfo.popup != null && scriptPopupCollider.hideAnimationFinished)
+            if (elementInfo.popup != null && (scriptPopupCollider == null || scriptPopupCollider.hideAnimationFinished))
             {
 
 
@@ -294,7 +294,7 @@ public class ImageObject : MonoBehaviour
                 }
 
                 elementInfo.popup.SetActive(true);
-                TweenAnimation.animateUI(elementInfo.popup, elementInfo.popupShowAnimation.animationUI, elementInfo.popupShowAnimation.animationTime, 0, scriptPopupCollider.onOpenDone, elementInfo.popupShowAnimation.pauseIdle);
+                TweenAnimation.animateUI(elementInfo.popup, elementInfo.popupShowAnimation.animationUI, elementInfo.popupShowAnimation.animationTime, 0, scriptPopupCollider != null ? scriptPopupCollider.onOpenDone : (TweenCallback)null, elementInfo.popupShowAnimation.pauseIdle);
             }
 
         }

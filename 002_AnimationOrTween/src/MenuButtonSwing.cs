@@ -32,6 +32,7 @@ public class MenuButtonSwing : MonoBehaviour {
 	// Set initial settings and start selected animations
 	public void Start ()
 	{
+		StopAllCoroutines ();
 		buttonRotation = transform.localRotation;
 		buttonScale = transform.localScale;
 		if (swingRandom) {
@@ -60,8 +61,8 @@ public class MenuButtonSwing : MonoBehaviour {
 
 	void OnEnable ()
 	{
-		// Start runs again on every enable and starts another set of coroutines on top of any
-		// still running.
+		// Start runs again on every enable; it stops any set of coroutines still running before it
+		// starts its own.
 		Start ();
 	}
 

@@ -221,7 +221,7 @@ public class PoppableObject : MonoBehaviour {
         transform.localScale = scaleBackup;
         // Rotates from the current up vector back to the saved one, undoing the turning done by
         // MoveRandom.
-        transform.rotation = Quaternion.FromToRotation(transform.up, rotationBackup);
+        transform.rotation = Quaternion.FromToRotation(transform.up, rotationBackup) * transform.rotation;
     }
 
 	private void SetUpParticles()
@@ -362,7 +362,9 @@ public class PoppableObject : MonoBehaviour {
                 break;
             case MoveDirChild.Random:
                 //Random
+                SetRandomPosition();
                 StartCoroutine(MoveRandom());
+                StartCoroutine(Disable(lifeTime, true, false, false));
                 break;
             case MoveDirChild.Up:
                 //Up
@@ -504,6 +506,8 @@ public class PoppableObject : MonoBehaviour {
             }
             else
             {
+                // A dying object stops moving, so no edge or lifetime return can overtake its death.
+                StopAllCoroutines();
                 PlayAudio("Death");
                 StopAudio("Idle");
                 if (onIdleParticle)
@@ -520,6 +524,8 @@ public class PoppableObject : MonoBehaviour {
                 // once.
                 if (deathAnim.animation != ImplementedAnimations.None)
                 {
+                    // The collider goes off so the animation cannot be tapped into a second death.
+                    collider.enabled = false;
                     TweenAnimation.animate(imageObject, deathAnim.animation, deathAnim.animationTime, 0, null, true);
                     StartCoroutine(Disable(deathAnim.animationTime, false, false, true));
                 }

@@ -8,7 +8,7 @@ public class PopupCollider : MonoBehaviour {
 	public bool hideAnimationFinished = true;
 	private bool openAnimationFinished = false;
 	private float savedAlpha;
-	private Vector2 savedPos;
+	private Vector3 savedPos;
 	private Vector3 savedEuler;
 	private Vector3 savedScale;
 

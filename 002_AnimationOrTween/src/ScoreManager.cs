@@ -199,8 +199,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 
 
-		// Both checks can pass on the same frame, and then the lose branch runs after the win
-		// branch.
+		// Both checks can pass on the same frame; the win is then shown alone.
 		if (timeCount >= timeLimit) 
 		{
 			ActivateEndScreen (true);
@@ -210,7 +209,7 @@ public class ScoreManager : MonoBehaviour {
 
 		}
 
-		if (score <= 0) {
+		else if (score <= 0) {
 		
 			ActivateEndScreen (false);
 			endScoreTime.text = "You didn't survive";
@@ -286,8 +285,6 @@ public class ScoreManager : MonoBehaviour {
 		{
 			float highscore = PlayerPrefs.GetFloat (Application.loadedLevelName, 0f);
 
-			// The best-time message is replaced right after by the "Best time" line whenever the
-			// best is above zero.
 			if (yourTime > highscore) 
 			{
 				highscore = yourTime;
@@ -296,7 +293,7 @@ public class ScoreManager : MonoBehaviour {
 			} 
 			//highscore
 		
-			if (highscore > 0f) {
+			else if (highscore > 0f) {
 			
 				highscoreText.text = "Best time: " + highscore.ToString ("f1") + " sec";
 			}

@@ -8,8 +8,8 @@ public class SnapToViewport : MonoBehaviour {
 	void Start () {
 	
 		// Viewport coordinates run from 0 to 1 across the main camera, so (0.5, 0.5) is the centre
-		// of the screen.
-		transform.position = Camera.main.ViewportToWorldPoint (viewPortPosition);
+		// of the screen. The object keeps its own distance from the camera.
+		transform.position = Camera.main.ViewportToWorldPoint (new Vector3 (viewPortPosition.x, viewPortPosition.y, transform.position.z - Camera.main.transform.position.z));
 	}
 
 

@@ -8,7 +8,7 @@ public class TapCorrect : MonoBehaviour {
 	void Start () {
 	
 		// Every correct object adds to the count when it appears and takes away from it when
-		// tapped.
+		// first tapped.
 		if (isCorrect) 
 		{
 			GameScene.instance.incrObjectCount();
@@ -24,6 +24,7 @@ public class TapCorrect : MonoBehaviour {
 		if (isCorrect) 
 		{
 			GameScene.instance.decrObjectCount();
+			isCorrect = false;
 		}
 	}
 }

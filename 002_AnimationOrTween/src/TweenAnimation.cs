@@ -251,14 +251,15 @@ public class TweenAnimation{
 	}
 
 
+	// The slide points are world positions, taken from the camera's view.
 	private static void slideIn(Transform transform, Vector3 position, float duration, int loops = 0, TweenCallback tweenCB = null)
 	{
-		transform.DOLocalMove(position, duration).From().SetLoops(loops).OnComplete(tweenCB);
+		transform.DOMove(position, duration).From().SetLoops(loops).OnComplete(tweenCB);
 	}
 
 	private static void slideOut(Transform transform, Vector3 position, float duration, int loops = 0, TweenCallback tweenCB = null)
 	{
-		transform.DOLocalMove(position, duration).SetLoops(loops).OnComplete(tweenCB);
+		transform.DOMove(position, duration).SetLoops(loops).OnComplete(tweenCB);
 	}
 
 	private static void blobIn(Transform transform, float duration, int loops = 0, TweenCallback tweenCB = null)
@@ -365,7 +366,7 @@ public class TweenAnimation{
 
 	private static void squeeze(Transform transform, float duration, int loops = 0, TweenCallback tweenCB = null)
 	{
-		DOTween.Sequence().Append(transform.DOScaleY(transform.localScale.y*-0.15f, duration).SetEase(Ease.InOutSine)).PrependInterval(0.1f*duration).SetLoops(loops, LoopType.Yoyo).OnComplete(tweenCB);
+		DOTween.Sequence().Append(transform.DOScaleY(transform.localScale.y*0.85f, duration).SetEase(Ease.InOutSine)).PrependInterval(0.1f*duration).SetLoops(loops, LoopType.Yoyo).OnComplete(tweenCB);
 	}
 
 	private static void rotateCW(Transform transform, float duration, int loops = 0, TweenCallback tweenCB = null)
@@ -488,7 +489,7 @@ public class TweenAnimation{
 	private static void smoke(Transform transform, SpriteRenderer sprite, float duration, int loops = 0, TweenCallback tweenCB = null)
 	{
 		// The rise height is 2.5 times the y scale above the current y.
-		transform.DOMoveY(transform.localPosition.y + transform.localScale.y * 2.5f, duration).SetEase(Ease.Linear).SetLoops(loops).OnComplete(tweenCB);
+		transform.DOMoveY(transform.position.y + transform.localScale.y * 2.5f, duration).SetEase(Ease.Linear).SetLoops(loops).OnComplete(tweenCB);
 		// The sway loops forever, independent of loops and tweenCB.
 		transform.DOLocalRotate(new Vector3(0, 0, 30), duration/3.0f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 		// Scale and alpha grow from zero over the first half, then alpha fades out over the second

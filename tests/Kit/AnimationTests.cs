@@ -53,7 +53,7 @@ public class AnimationTests : StandInTest
 	[InlineData(ImplementedAnimations.Swing, 0.24f, "rz", -9.6f, 1)]	// -20 in 0.5 s, then 40 and back
 	[InlineData(ImplementedAnimations.Pulsate, 0.5f, "sx", 1.2f, 1)]
 	[InlineData(ImplementedAnimations.PulsateStrong, 0.5f, "sx", 1.4f, 1)]
-	[InlineData(ImplementedAnimations.Squeeze, 0.6f, "sy", 0.425f, 1)]	// 0.1 s wait, to -0.15 InOutSine
+	[InlineData(ImplementedAnimations.Squeeze, 0.6f, "sy", 0.925f, 1)]	// 0.1 s wait, to 0.85 InOutSine
 	[InlineData(ImplementedAnimations.RotateCW, 0.24f, "rz", -86.4f, 1)]
 	[InlineData(ImplementedAnimations.RotateCCW, 0.24f, "rz", 86.4f, 1)]
 	[InlineData(ImplementedAnimations.Shake, 1f, "x", 0f, 1)]	// ends where it started
@@ -86,7 +86,7 @@ public class AnimationTests : StandInTest
 	[InlineData(ImplementedUIAnimations.ElasticScaleIn, 0.1f, "sx", 1.734f, 1)]
 	[InlineData(ImplementedUIAnimations.Blink, 0.02f, "a", 0f, 1)]
 	[InlineData(ImplementedUIAnimations.Swing, 0.24f, "rz", -9.6f, 1)]
-	[InlineData(ImplementedUIAnimations.Squeeze, 0.6f, "sy", 0.425f, 1)]
+	[InlineData(ImplementedUIAnimations.Squeeze, 0.6f, "sy", 0.925f, 1)]
 	[InlineData(ImplementedUIAnimations.RotateCCW, 0.24f, "rz", 86.4f, 1)]
 	[InlineData(ImplementedUIAnimations.RotateArround, 0.5f, "x", -3.9951f, 1)]
 	[InlineData(ImplementedUIAnimations.FadeOutAndBack, 0.24f, "a", 0.52f, 1)]
@@ -100,6 +100,18 @@ public class AnimationTests : StandInTest
 		Assert.Equal(expected, Read(ui.transform, what), 2);
 		StandIn.RunSeconds(3f - after);
 		Assert.Equal(callbacks, calls);
+	}
+
+	[Fact]
+	public void ASlideInUnderAnOffsetParentStartsAtTheViewEdge()
+	{
+		ImageObject io = Sprite();
+		io.transform.parent = new GameObject("Shelf").transform;
+		io.transform.parent.position = new Vector3(3f, 0f, 0f);
+		io.transform.position = Vector3.zero;
+		TweenAnimation.animate(io, ImplementedAnimations.SlideInFromLeft, 1f);
+		StandIn.RunSeconds(0.5f);
+		Assert.Equal(-2.79f, io.transform.position.x, 2);
 	}
 
 	// Random flights keep going leg after leg (a callback a leg) inside their area of the view.

@@ -73,20 +73,26 @@ public class PopCollectSliceTests : StandInTest
 	public void APoppedObjectGoesBackToThePoolWithItsScaleAndColour(ImplementedAnimations death)
 	{
 		SpawnManager spawner = null;
+		ScoreManager score = null;
 		StandIn.Build(() =>
 		{
 			Kit.Stage();
+			score = Score(ScoreManager.WinType.ScoreCounter);
 			spawner = new GameObject("Spawner").AddComponent<SpawnManager>();
 			PoppableObject bee = Balloon("Bee");
 			bee.deathAnim.animation = death;
 			bee.deathAnim.animationTime = 0.3f;
+			bee.speed = 60f;	// fast enough to leave the view while it dies
+			bee.minusScore = true;
 			spawner.popOb.Add(bee.gameObject);
 		});
 		StandIn.Frame();
 		PoppableObject p = Object.FindObjectOfType<PoppableObject>();
 		Kit.Send(p, "OnMouseDown");
+		Assert.False(p.GetComponent<Collider2D>().enabled);	// no second tap while it dies
 		StandIn.RunSeconds(0.4f);
-		Assert.Contains(p.gameObject, spawner.loadedOb);
+		Assert.Equal("1", score.scoreText.text);	// no escape penalty
+		Assert.Single(spawner.loadedOb, p.gameObject);
 		Assert.Equal(Vector3.one, p.transform.localScale);
 		Assert.Equal(Color.white, p.GetComponent<SpriteRenderer>().color);
 	}

@@ -162,6 +162,18 @@ public class SceneFlowTests : StandInTest
 	}
 
 	[Fact]
+	public void APopupOpensInASceneWithoutAPopupCollider()
+	{
+		ImageObject io = null;
+		GameObject popup = null;
+		Kit.Built(gs => io = WithPopup(gs, popup = Kit.Ui("Popup")));
+		GameScene.instance.popupCollider = null;
+		StandIn.Frame();
+		Kit.Send(io, "OnMouseDown");
+		Assert.True(popup.activeSelf);
+	}
+
+	[Fact]
 	public void ClickThatPausesIdleHoldsItUntilTheClickEnds()
 	{
 		ImageObject io = null;

@@ -21,6 +21,7 @@ public class TapColorDressTests : StandInTest
 		Kit.Send(wrong, "OnMouseDown");
 		Assert.Equal(2, Kit.Count());
 		Kit.Send(right, "OnMouseDown");
+		Kit.Send(right, "OnMouseDown");
 		Assert.Equal(1, Kit.Count());
 	}
 

@@ -35,7 +35,7 @@ public class MenuAndAudioTests : StandInTest
 	public void MenuButtonSwingSwingsAndPulsesBetweenItsLimits()
 	{
 		var button = Make<MenuButtonSwing>("Play", b => { b.swingFixed = true; b.pulsateFixed = true; });
-		StandIn.RunSeconds(0.3f);
+		StandIn.RunSeconds(0.6f);
 		Assert.True(Z(button.transform) < -5f, "the first swing heads to -maxAngle");
 		Assert.True(button.transform.localScale.x < 0.6f, "the first pulse heads to minPulse");
 		float minZ = 0f, maxZ = 0f, minS = 1f, maxS = 1f;

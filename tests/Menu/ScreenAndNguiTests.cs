@@ -142,6 +142,7 @@ public class ScreenAndNguiTests : StandInTest
 		StandIn.Frame();
 		Assert.Equal(1f - 0.5f * 5f * 16f / 9f, snap.transform.position.x, 3);
 		Assert.Equal(7f, snap.transform.position.y, 3);
+		Assert.Equal(0f, snap.transform.position.z);	// its own depth, not the camera's
 	}
 
 	[Theory]
