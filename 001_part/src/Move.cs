@@ -163,7 +163,7 @@ public class Move : MonoBehaviour
             for (int i=0; i <= Wheels.Length -1; i ++)
 			{
 			// Freezing wheel rotation acts as the handbrake.
-			Wheels[i].GetComponent<Rigidbody>().GetComponent<Rigidbody>().freezeRotation = true;
+			Wheels[i].GetComponent<Rigidbody>().freezeRotation = true;
 			}
         }
         else
@@ -173,7 +173,7 @@ public class Move : MonoBehaviour
             CarHandbrake = false;
             for (int i=0; i <= Wheels.Length -1; i ++)
 			{
-			Wheels[i].GetComponent<Rigidbody>().GetComponent<Rigidbody>().freezeRotation = false;
+			Wheels[i].GetComponent<Rigidbody>().freezeRotation = false;
 			}
         }
         
