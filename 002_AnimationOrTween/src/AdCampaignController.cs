@@ -57,7 +57,7 @@ public class AdCampaignController : MonoBehaviour {
             // On a request error the empty JSON object is parsed instead, which yields no banners.
             if (string.IsNullOrEmpty(www.error))
             {
-                data = (string)www.text;
+                data = www.text;
             }
             else
             {
@@ -66,20 +66,20 @@ public class AdCampaignController : MonoBehaviour {
             }
             
 			
-			JSONArray arr = JSON.Parse(data)["banners"].AsArray;
+			JSONArray bannerEntries = JSON.Parse(data)["banners"].AsArray;
             Name = JSON.Parse(data)["name"];
 			
-			bannersList = new List<CampaignBanner>(arr.Count);
+			bannersList = new List<CampaignBanner>(bannerEntries.Count);
 			
-			for(int i = 0; i < arr.Count; i++)
+			for(int i = 0; i < bannerEntries.Count; i++)
 			{
 				// Only entries whose platform is android, in any letter case, are kept.
-				string platform = arr[i]["platform"].Value.ToLower ();
+				string platform = bannerEntries[i]["platform"].Value.ToLower ();
                 if (platform.Equals ("android"))
                 {
                     // The url field becomes both id and gameUrl; id is later used as the store
                     // package name and the installed-app key.
-                    bannersList.Add(new CampaignBanner(arr[i]["url"], arr[i]["image"], arr[i]["rate"].AsInt, arr[i]["url"]));
+                    bannersList.Add(new CampaignBanner(bannerEntries[i]["url"], bannerEntries[i]["image"], bannerEntries[i]["rate"].AsInt, bannerEntries[i]["url"]));
                     if(appInstalled.isAppInstalled(bannersList[bannersList.Count - 1].id))
                     {
                     	bannersList[bannersList.Count - 1].isInstalled = true;
@@ -119,7 +119,7 @@ public class AdCampaignController : MonoBehaviour {
 
         }
         int roll = UnityEngine.Random .Range(0, totalRates);
-        CampaignBanner loadedBanner = null;
+        CampaignBanner pickedBanner = null;
 
         for (int i = 0; i < bannersList.Count; i++)
         {
@@ -133,14 +133,14 @@ public class AdCampaignController : MonoBehaviour {
             	}
                 else
                 {
-                    loadedBanner = bannersList[i];
+                    pickedBanner = bannersList[i];
                     break;
                 }
             }
             roll -= bannersList[i].rate;
         }
 
-        return loadedBanner;
+        return pickedBanner;
     }
 	
     /// <summary>

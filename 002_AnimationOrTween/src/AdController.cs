@@ -196,35 +196,35 @@ public class AdController : MonoBehaviour {
 
 				Debug.Log("second call " + data);
 				
-				IAdNetwork temp;
+				IAdNetwork matchingNetwork;
 				string name;
 				for (int i = 0; i<networkArr.Count; ++i)
 				{
 					name = networkArr[i]["name"].Value.ToLower();
-					temp = null;
+					matchingNetwork = null;
 					for (int j = adNetworksTmp.Count-1; j>=0; --j)
 					{
 						if (adNetworksTmp[j].getName().ToLower().Equals(name))
 						{
-							temp = adNetworksTmp[j];
+							matchingNetwork = adNetworksTmp[j];
 							break;
 						}
 					}
-					if (temp != null)
+					if (matchingNetwork != null)
 					{
 						int interstitialW = networkArr[i]["interstitial"].AsInt;
 						int rewardW       = networkArr[i]["reward_video"].AsInt;
 						int bannerW       = networkArr[i]["banner"].AsInt;
 						if (interstitialW!=0 || rewardW!=0 || bannerW!=0)
 						{
-							temp.init();
+							matchingNetwork.init();
 
-							adNetworks.Add(new AdNetwork(temp, interstitialW, bannerW, rewardW));
+							adNetworks.Add(new AdNetwork(matchingNetwork, interstitialW, bannerW, rewardW));
 							
-							temp.onAdFailedToLoad += onAdFailedToLoad;
-							temp.onAdLoaded += onAdLoaded;
-							temp.adDoneShowing += onAdDone;
-							temp.rewardVidDone += onRewardDone;
+							matchingNetwork.onAdFailedToLoad += onAdFailedToLoad;
+							matchingNetwork.onAdLoaded += onAdLoaded;
+							matchingNetwork.adDoneShowing += onAdDone;
+							matchingNetwork.rewardVidDone += onRewardDone;
 						}
 					}
 				}
@@ -289,8 +289,7 @@ public class AdController : MonoBehaviour {
 				float first_show_seconds = screens[z]["first_show_seconds"].AsFloat;
 				float show_seconds = screens[z]["show_seconds"].AsFloat;
 				
-				ScreenAdds tmp = new ScreenAdds(campaign_setting_id, session_number, first_show_seconds, show_seconds, name);
-				list.Add(tmp);
+				list.Add(new ScreenAdds(campaign_setting_id, session_number, first_show_seconds, show_seconds, name));
 				Debug.Log("scenename: " + name);
 			}
 			}
@@ -759,21 +758,21 @@ public class AdController : MonoBehaviour {
 		switch(ad.adEvent)
 		{
 		case TypeOfAd.Banner:
-			var temp = sender as IAdNetwork;
+			var senderNetwork = sender as IAdNetwork;
 			if (currSelectedBanner == null)
 			{
-				if (temp != null)
+				if (senderNetwork != null)
 				{
-					temp.hideBanner();
+					senderNetwork.hideBanner();
 				}
 				return;
 			}
 
-			if (temp != currSelectedBanner.adNetwork)
+			if (senderNetwork != currSelectedBanner.adNetwork)
 			{
-				if (temp != null)
+				if (senderNetwork != null)
 				{
-					temp.hideBanner();
+					senderNetwork.hideBanner();
 				}
 				return;
 			}
@@ -877,14 +876,14 @@ public class AdController : MonoBehaviour {
 				}
 
 		int randNumber = UnityEngine.Random.Range(0, totalWeight);
-		AdNetwork temp = null;
+		AdNetwork selectedNetwork = null;
 		switch(adType) {
 		case TypeOfAd.Banner:
 			for (int i = 0; i<adNetworks.Count; ++i)
 			{
 				if (randNumber < adNetworks[i].bannerW)
 				{
-					temp = adNetworks[i];
+					selectedNetwork = adNetworks[i];
 					break;
 				}
 				
@@ -896,7 +895,7 @@ public class AdController : MonoBehaviour {
 			{
 				if (randNumber < adNetworks[i].interstitialW)
 				{
-					temp = adNetworks[i];
+					selectedNetwork = adNetworks[i];
 					break;
 				}
 				
@@ -908,7 +907,7 @@ public class AdController : MonoBehaviour {
 			{
 				if (randNumber < adNetworks[i].rewardW)
 				{
-					temp = adNetworks[i];
+					selectedNetwork = adNetworks[i];
 					break;
 				}
 				
@@ -916,7 +915,7 @@ public class AdController : MonoBehaviour {
 			}
 			break;
 		}
-		return temp;
+		return selectedNetwork;
 	}
 
 	IEnumerator timeoutAdBanner()

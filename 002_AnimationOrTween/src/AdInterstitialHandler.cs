@@ -78,7 +78,7 @@ public class AdInterstitialHandler : MonoBehaviour {
 	/// <summary>
 	/// Only interstitial events count here; after running the done actions it preloads the next ad.
 	/// </summary>
-	private void onAdDone(object obj, AdEventParams adEvent){
+	private void onAdDone(object sender, AdEventParams adEvent){
 		if (adEvent.adEvent == AdController.TypeOfAd.Iterstitial) {
 			Message.Execute(executeOnDone, true);
 			if(!loadCalled){
@@ -91,7 +91,7 @@ public class AdInterstitialHandler : MonoBehaviour {
     /// <summary>
     /// noAd holds until the next show, which goes straight to the done actions and loads again.
     /// </summary>
-    private void onNoAd(object obj, AdEventParams adEvent)
+    private void onNoAd(object sender, AdEventParams adEvent)
     {
         if (adEvent.adEvent == AdController.TypeOfAd.Iterstitial)
         {

@@ -82,7 +82,7 @@ public class AdRewardVideoHandler : MonoBehaviour {
 	/// <summary>
 	/// Runs the done actions for reward videos only, then preloads the next one once.
 	/// </summary>
-	private void onAdDone(object obj, AdEventParams adEvent){
+	private void onAdDone(object sender, AdEventParams adEvent){
 		if (adEvent.adEvent == AdController.TypeOfAd.RewardVideo) {
             Debug.Log("reward ad done");
             Message.Execute(executeOnDone, true);
@@ -98,7 +98,7 @@ public class AdRewardVideoHandler : MonoBehaviour {
     /// The no-ad actions run only while a show is pending, so a failed preload alone triggers
     /// nothing; noAd stays set until the next show.
     /// </summary>
-    private void onNoAd(object obj, AdEventParams adEvent)
+    private void onNoAd(object sender, AdEventParams adEvent)
     {
         if (adEvent.adEvent == AdController.TypeOfAd.RewardVideo)
         {
@@ -115,7 +115,7 @@ public class AdRewardVideoHandler : MonoBehaviour {
     /// <summary>
     /// Runs for any reward event without checking the ad type.
     /// </summary>
-    private void onRewardVidDone(object obj, RewardVidData rewData)
+    private void onRewardVidDone(object sender, RewardVidData rewData)
     {
         Message.Execute(executeOnReward, true);
         adRequested = false;

@@ -117,7 +117,6 @@ public class AddFetcher : MonoBehaviour {
     {
 
         adController.getTimeSpent();
-        Boolean isSpawn = false;
         string currentScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         foreach (CrossPromoAds a in crossPromoSettings)
         {
@@ -139,7 +138,7 @@ public class AddFetcher : MonoBehaviour {
             }
 
         }
-        return isSpawn;
+        return false;
     }
 
     private void displayBanner()
@@ -213,7 +212,7 @@ public class AddFetcher : MonoBehaviour {
         }
 
         // Spaces are escaped so the download URL is valid.
-        imgurl = (loadedBanners[NthBannerToDisplay].imageURL).ToString().Replace(" ", "%20");
+        imgurl = loadedBanners[NthBannerToDisplay].imageURL.Replace(" ", "%20");
         if (loadedBanners[NthBannerToDisplay].isInstalled)
         {
             bannerAppInstalled = true;

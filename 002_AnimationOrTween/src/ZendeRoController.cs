@@ -122,7 +122,7 @@ public class ZendeRoController : MonoBehaviour, IAdNetwork {
 	public event System.EventHandler<AdEventParams> adDoneShowing;
 	public event System.EventHandler<RewardVidData> rewardVidDone;
 
-	private void onAdLoadedCampaign(object obj, AdCampaignData adCampaignData) {
+	private void onAdLoadedCampaign(object sender, AdCampaignData adCampaignData) {
 		if(onAdLoaded != null) {
 			onAdLoaded(this, new AdEventParams(AdController.TypeOfAd.Iterstitial));
 		}
@@ -142,7 +142,7 @@ public class ZendeRoController : MonoBehaviour, IAdNetwork {
 
 	}
 
-	private void onAdFailedToLoadCampaign(object obj, System.EventArgs arg) {
+	private void onAdFailedToLoadCampaign(object sender, System.EventArgs arg) {
 		if(onAdFailedToLoad != null) {
 			onAdFailedToLoad(this, new AdEventParams(AdController.TypeOfAd.Iterstitial));
 		}
