@@ -46,12 +46,12 @@ public class ParallaxInfo
 		}
 
 		// Needs at least two layers in backgroundToWrap or indexing throws.
-		float dist = Vector2.Distance (car.transform.position, backgroundToWrap[0].position);
-		float dist1 = Vector2.Distance (car.transform.position, backgroundToWrap[1].position);
+		float distToFirst = Vector2.Distance (car.transform.position, backgroundToWrap[0].position);
+		float distToSecond = Vector2.Distance (car.transform.position, backgroundToWrap[1].position);
 
 		// When the car is far from the second layer, the last layer rotates to the front and moves
 		// one appendX left of the former first.
-		if (dist1 > distanceCheck)
+		if (distToSecond > distanceCheck)
 		{
 			// wrapping right
 			Vector3 pos = backgroundToWrap [0].position;
@@ -65,7 +65,7 @@ public class ParallaxInfo
 			}
 			backgroundToWrap[0].position = newPos;
 		}
-		else if(dist >= distanceCheck)
+		else if(distToFirst >= distanceCheck)
 		{
 			// wrapping left
 			Vector3 pos = backgroundToWrap [backgroundToWrap.Length - 1].position;

@@ -24,7 +24,7 @@ public class BodyPartsController : MonoBehaviour
 
 	private Vector3 origin;
 
-	private bool on;
+	private bool onTarget;
 
 	private string originLayer;
 
@@ -53,7 +53,7 @@ public class BodyPartsController : MonoBehaviour
 		originLayer = sprite.sortingLayerName;
 		placed = "Placed";
 		origin = base.transform.position;
-		on = false;
+		onTarget = false;
 		isOnPlace = false;
 	}
 
@@ -88,8 +88,8 @@ public class BodyPartsController : MonoBehaviour
 
 	private void OnMouseUp()
 	{
-		// on is true only while the trigger overlaps target.
-		if (on)
+		// onTarget is true only while the trigger overlaps target.
+		if (onTarget)
 		{
 			base.transform.position = target.transform.position;
 			PlaySound();
@@ -110,7 +110,7 @@ public class BodyPartsController : MonoBehaviour
 	{
 		if (other.gameObject == target)
 		{
-			on = true;
+			onTarget = true;
 		}
 	}
 
@@ -118,7 +118,7 @@ public class BodyPartsController : MonoBehaviour
 	{
 		if (other.gameObject == target)
 		{
-			on = false;
+			onTarget = false;
 		}
 	}
 

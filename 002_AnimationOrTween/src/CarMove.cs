@@ -195,12 +195,12 @@ public class CarMove : MonoBehaviour
     /// </summary>
     float InputGetAxis(string axis)
     {
-        float H = Input.GetAxis(axis);
+        float axisValue = Input.GetAxis(axis);
         // Below a 0.005 dead zone the physical axis counts as idle. The static axisH / axisV
         // values set from code are used instead.
-        if (Mathf.Abs(H) > 0.005f)
+        if (Mathf.Abs(axisValue) > 0.005f)
         {
-            return H;
+            return axisValue;
         }
         else
         {
@@ -217,11 +217,11 @@ public class CarMove : MonoBehaviour
     {
         // Only the horizontal axis steers the car. A zero value leaves the movement state
         // untouched.
-        float H = InputGetAxis("Horizontal");
+        float horizontal = InputGetAxis("Horizontal");
 
-        if (H != 0)
+        if (horizontal != 0)
         {
-            setMovement(H);
+            setMovement(horizontal);
         }
     }
 

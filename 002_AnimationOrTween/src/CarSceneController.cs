@@ -36,7 +36,7 @@ public class CarSceneController : MonoBehaviour
     public AudioSource winAudio;
     bool won;
 
-    private Vector3 localPosition;
+    private Vector3 bodyPosition;
     private Vector3 Wheel1;
     private Vector3 Wheel2;
     private Quaternion Rotation;
@@ -44,9 +44,9 @@ public class CarSceneController : MonoBehaviour
     public GameObject Camera;
     public float boostDuration = 3.0f;
 
-    private Coroutine LastCoroutine;
+    private Coroutine dirtCoroutine;
 
-    float startTime;
+    float raceTime;
     float Damage;
     float Dirt;
 
@@ -166,7 +166,7 @@ public class CarSceneController : MonoBehaviour
         }
 
         // Race time in scaled seconds. It stops growing while paused.
-        startTime += Time.deltaTime;
+        raceTime += Time.deltaTime;
     }
 
 	/// <summary>
@@ -227,7 +227,7 @@ public class CarSceneController : MonoBehaviour
             coinText.text = (coins + MoneyManager.RewardPerTrack).ToString();
             MoneyManager.instance.AddMoney(MoneyManager.RewardPerTrack);
             // Minutes and seconds, not zero-padded. For example, 125 s shows "2 : 5".
-            time.text = (Convert.ToInt32(startTime) / 60) + " : " + (Convert.ToInt32(startTime) % 60);
+            time.text = (Convert.ToInt32(raceTime) / 60) + " : " + (Convert.ToInt32(raceTime) % 60);
 
             // The win screen is addressed by child index, so the order of children under gameRoot
             // matters.
@@ -302,7 +302,7 @@ public class CarSceneController : MonoBehaviour
             
             PlayerPrefs.SetFloat("Car" + PlayerPrefs.GetInt("CarNumber") + "damage", Damage);
             // Stops MakeDirty so the dirt value stops rising after the finish.
-            StopCoroutine(LastCoroutine);
+            StopCoroutine(dirtCoroutine);
         }
     }
 
@@ -333,7 +333,7 @@ public class CarSceneController : MonoBehaviour
         }
 
         //Возвращаем позиции объектов машины на место
-        cars[PlayerPrefs.GetInt("CarNumber")].transform.GetChild(1).transform.position = localPosition;
+        cars[PlayerPrefs.GetInt("CarNumber")].transform.GetChild(1).transform.position = bodyPosition;
         cars[PlayerPrefs.GetInt("CarNumber")].transform.GetChild(1).transform.rotation = Rotation;
         cars[PlayerPrefs.GetInt("CarNumber")].transform.GetChild(1).GetChild(0).position = Wheel1;
 
@@ -385,7 +385,7 @@ public class CarSceneController : MonoBehaviour
         GameObject carObject = cars[index];
         carObject.SetActive(true);
 
-        localPosition = cars[index].transform.GetChild(1).position;
+        bodyPosition = cars[index].transform.GetChild(1).position;
         Rotation = cars[index].transform.GetChild(1).rotation;
         Wheel1 = cars[index].transform.GetChild(1).GetChild(0).position;
         Wheel2 = cars[index].transform.GetChild(1).GetChild(1).position;
@@ -427,7 +427,7 @@ public class CarSceneController : MonoBehaviour
         Resources.UnloadUnusedAssets();
 
         // The handle is kept so showWin can stop the dirt coroutine.
-        LastCoroutine = StartCoroutine(MakeDirty());
+        dirtCoroutine = StartCoroutine(MakeDirty());
     }
 
     public void UpdateCheckpoint(Transform checkpoint)
@@ -548,13 +548,13 @@ public class CarSceneController : MonoBehaviour
         objectToScale.transform.localScale = new Vector3(float.Epsilon, float.Epsilon, float.Epsilon);
         // For example, maxScale (2, 1) gives a ratio of 2, so x grows twice as fast and both axes
         // reach full size together.
-        float scale = maxScale.x / maxScale.y;
+        float ratio = maxScale.x / maxScale.y;
         Vector3 currentScale = Vector3.zero;
 
         yield return new WaitForSeconds(delay);
         while (objectToScale.transform.localScale.x <= maxScale.x)
         {
-            currentScale.x += scaleSpeed * scale;
+            currentScale.x += scaleSpeed * ratio;
             currentScale.y += scaleSpeed;
             if (currentScale.x > maxScale.x || currentScale.y > maxScale.y)
             {

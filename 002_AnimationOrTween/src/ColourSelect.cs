@@ -111,7 +111,7 @@ public class ColourSelect : MonoBehaviour
 	/// </summary>
 	public void BuyItem()
 	{
-		if (MoneyManager.instance.GetMoney () >= (int)System.Convert.ToInt32 (Prices.transform.GetChild (itemToBuy).GetChild (0).GetComponent<Text> ().text)) {
+		if (MoneyManager.instance.GetMoney () >= System.Convert.ToInt32 (Prices.transform.GetChild (itemToBuy).GetChild (0).GetComponent<Text> ().text)) {
 			MoneyManager.instance.RemoveMoney (System.Convert.ToInt32 (Prices.transform.GetChild (itemToBuy).GetChild (0).GetComponent<Text> ().text));
 			// The item is marked owned but not selected; selection still needs ChangeItem.
 			PlayerPrefs.SetInt ("Car" + PlayerPrefs.GetInt ("CarNumber") + PrefKey + itemToBuy, 1);

@@ -9,8 +9,8 @@ public class LoadController : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
 	{
-	GameObject loadLevel = Resources.Load (LoadLevelController.selectedLevel) as GameObject;
-	Instantiate (loadLevel);
+	GameObject levelPrefab = Resources.Load (LoadLevelController.selectedLevel) as GameObject;
+	Instantiate (levelPrefab);
 	Win.currLevel = LoadLevelController.selectedLevel;
 	}
 }

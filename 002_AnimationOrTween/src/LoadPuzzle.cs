@@ -6,8 +6,8 @@ public class LoadPuzzle : MonoBehaviour
 	void Awake () 
 	{
 		// Requires LoadLevel.Load to have set selectedLevel before this scene loads.
-		GameObject loadLevel = Resources.Load (LoadLevel.selectedLevel) as GameObject;
-		Instantiate (loadLevel);
+		GameObject levelPrefab = Resources.Load (LoadLevel.selectedLevel) as GameObject;
+		Instantiate (levelPrefab);
 		Win.currLevel = LoadLevel.selectedLevel;
 	}
 }

@@ -49,8 +49,8 @@ public class PauseController : MonoBehaviour {
         // Win.currLevel.
         GameObject loadedLevel = GameObject.Find(Win.currLevel + "(Clone)");
         Destroy(loadedLevel);
-        var obj = Resources.Load(Win.currLevel.ToString()) as GameObject;
-        GameObject.Instantiate(obj);
+        var levelPrefab = Resources.Load(Win.currLevel) as GameObject;
+        GameObject.Instantiate(levelPrefab);
         
         tp.PlayReverse();
         bc.center = new Vector3(0f, 0f, 0f);

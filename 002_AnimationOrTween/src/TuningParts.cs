@@ -126,15 +126,15 @@ public class TuningParts : MonoBehaviour
 		if (PlayerPrefs.HasKey ("Car" + transform.parent.parent.GetSiblingIndex () + "dirt")) {
 			// Only alpha is taken from the save; RGB is kept from the first dirt child and then
 			// copied to every dirt child and to each wheel's first child.
-			Color setDirt = dirt.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color;
-			setDirt.a = PlayerPrefs.GetFloat ("Car" + transform.parent.parent.GetSiblingIndex () + "dirt");
+			Color dirtColor = dirt.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color;
+			dirtColor.a = PlayerPrefs.GetFloat ("Car" + transform.parent.parent.GetSiblingIndex () + "dirt");
 			for (int i = 0; i < dirt.transform.childCount; i ++) {
-				dirt.transform.GetChild (i).gameObject.GetComponent<SpriteRenderer> ().color = setDirt;
+				dirt.transform.GetChild (i).gameObject.GetComponent<SpriteRenderer> ().color = dirtColor;
 			}
 			// Unlike the other parts, wheels are not null-checked here, and each wheel must have a
 			// child at index 0.
 			foreach (GameObject wheel in wheelOb) {
-				wheel.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color = setDirt;
+				wheel.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color = dirtColor;
 			}
 		}
 	}
@@ -145,10 +145,10 @@ public class TuningParts : MonoBehaviour
 	public void ChangeDirtLevel (float dirtLevel)
 	{
 		if (PlayerPrefs.HasKey ("Car" + transform.parent.parent.GetSiblingIndex () + "dirt")) {
-			Color setDirt = dirt.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color;
-			setDirt.a = dirtLevel;
+			Color dirtColor = dirt.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color;
+			dirtColor.a = dirtLevel;
 			for (int i = 0; i < dirt.transform.childCount; i ++) {
-				dirt.transform.GetChild (i).gameObject.GetComponent<SpriteRenderer> ().color = setDirt;
+				dirt.transform.GetChild (i).gameObject.GetComponent<SpriteRenderer> ().color = dirtColor;
 				// In the Washing scene the dirt colliders are turned back on so the dirt can be
 				// hit and washed again.
 				if (Application.loadedLevelName == "Washing") {
@@ -156,7 +156,7 @@ public class TuningParts : MonoBehaviour
 				}
 			}
 			foreach (GameObject wheel in wheelOb) {
-				wheel.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color = setDirt;
+				wheel.transform.GetChild (0).gameObject.GetComponent<SpriteRenderer> ().color = dirtColor;
 				if (Application.loadedLevelName == "Washing") {
 					wheel.transform.GetChild (0).gameObject.GetComponent<Collider2D> ().enabled = true;
 				}
@@ -167,14 +167,14 @@ public class TuningParts : MonoBehaviour
 	public void ChangeDamageLevel ()
 	{
 		if (PlayerPrefs.HasKey ("Car" + transform.parent.parent.GetSiblingIndex () + "damage")) {
-			ParticleSystem.EmissionModule particle = Smoke.GetComponent<ParticleSystem> ().emission;
-			particle.rateOverTime = PlayerPrefs.GetFloat ("Car" + transform.parent.parent.GetSiblingIndex () + "damage");
+			ParticleSystem.EmissionModule emission = Smoke.GetComponent<ParticleSystem> ().emission;
+			emission.rateOverTime = PlayerPrefs.GetFloat ("Car" + transform.parent.parent.GetSiblingIndex () + "damage");
 		}
 	}
 
 	public void ChangeDamageLevel (float damageLevel)
 	{
-		ParticleSystem.EmissionModule particle = Smoke.GetComponent<ParticleSystem> ().emission;
-		particle.rateOverTime = damageLevel;
+		ParticleSystem.EmissionModule emission = Smoke.GetComponent<ParticleSystem> ().emission;
+		emission.rateOverTime = damageLevel;
 	}
 }
