@@ -31,14 +31,14 @@ public class CategoryRoot : MonoBehaviour {
 		GameObject itemDisplay;
 		// Centres the column on zero: for 3 items at height 50, it starts at 50-50*4/2 = -50,
 		// giving -50, 0 and 50.
-		float xPos = itemHeight - (itemHeight) * (dressUpCattegories.Count+1) / 2f;
+		float yPos = itemHeight - (itemHeight) * (dressUpCattegories.Count+1) / 2f;
 		for (int i = 0; i < dressUpCattegories.Count; i++) {
 			catDisplay = (GameObject)Instantiate (cattegoryImagePrefab, Vector3.zero, Quaternion.identity);
 			CategoryDisplay dressUpCatRef = catDisplay.GetComponent <CategoryDisplay>();
 			catDisplay.transform.SetParent (cattegoryRoot);
 
-			dressUpCatRef.init (dressUpCattegories[i].cattegoryImage, new Vector2(0, xPos), this, i);
-			xPos += itemHeight;
+			dressUpCatRef.init (dressUpCattegories[i].cattegoryImage, new Vector2(0, yPos), this, i);
+			yPos += itemHeight;
 
 			itemDisplay = (GameObject)Instantiate (itemListPrefab);
 			itemDisplay.transform.SetParent (transform.parent);
@@ -47,14 +47,14 @@ public class CategoryRoot : MonoBehaviour {
 
 			GameObject listItem;
 
-			float xItem = itemHeight - (itemHeight) * (dressUpCattegories[i].dressUpItems.Count+1) / 2f;
+			float yItem = itemHeight - (itemHeight) * (dressUpCattegories[i].dressUpItems.Count+1) / 2f;
 			for (int j = 0; j < dressUpCattegories[i].dressUpItems.Count; j++) {
 
 				listItem = (GameObject) Instantiate (listItemPrefab);
 				listItem.transform.SetParent (scrollViewRef.getContent ());
 
-				listItem.GetComponent<DressUpItemDisplay>().init (dressUpCattegories[i].dressUpItems[j], new Vector2(0, xItem), this, j);
-				xItem += itemHeight;
+				listItem.GetComponent<DressUpItemDisplay>().init (dressUpCattegories[i].dressUpItems[j], new Vector2(0, yItem), this, j);
+				yItem += itemHeight;
 
 				// Each item's world sprite is made once here and hidden; selection only toggles
 				// it.

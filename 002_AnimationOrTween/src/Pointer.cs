@@ -29,17 +29,16 @@ public class Pointer : MonoBehaviour
 		int mltp = 1;
 		while (true)
 		{
-			Vector3 move = new Vector3(StartPosition.x, StartPosition.y + y, StartPosition.z);
-			base.transform.position = move;
+			base.transform.position = new Vector3(StartPosition.x, StartPosition.y + y, StartPosition.z);
 			if (Direction == dir.Down)
 			{
 				// mltp flips direction: outward until |y| passes MoveDistance, then back until y
 				// rounds to 0. With the default negative Speed, Up moves downward first.
-				y -= Speed * (float)mltp;
+				y -= Speed * mltp;
 			}
 			else
 			{
-				y += Speed * (float)mltp;
+				y += Speed * mltp;
 			}
 			Debug.Log(y.ToString() + "  " + MoveDistance);
 			if ((Mathf.Abs(y) > MoveDistance && mltp == 1) || (Mathf.Round(y) == 0f && mltp == -1))

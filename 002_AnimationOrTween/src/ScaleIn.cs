@@ -19,12 +19,12 @@ public class ScaleIn : MonoBehaviour
 		objectToScale.transform.localScale = new Vector3(float.Epsilon, float.Epsilon, float.Epsilon);
 		// Keeps the aspect ratio while growing: max (2,1) gives x +0.2 and y +0.1 per frame at
 		// speed 0.1.
-		float scale = maxScale.x / maxScale.y;
+		float ratio = maxScale.x / maxScale.y;
 		Vector3 currentScale = Vector3.zero;
 		yield return new WaitForSeconds(delay);
 		while (objectToScale.transform.localScale.x <= maxScale.x)
 		{
-			currentScale.x += scaleSpeed * scale;
+			currentScale.x += scaleSpeed * ratio;
 			currentScale.y += scaleSpeed;
 			// Snap to the exact final scale once either axis would overshoot.
 			if (currentScale.x > maxScale.x || currentScale.y > maxScale.y)

@@ -139,9 +139,9 @@ public class SpawnManager : MonoBehaviour {
 
 	}
 
-	IEnumerator Spawn( string obName, float frequence)
+	IEnumerator Spawn( string obName, float interval)
 	{
-		// One object is spawned at once, then one every frequence seconds after that.
+		// One object is spawned at once, then one every interval seconds after that.
 		SpawnOb (obName);
 
 		float time = 0;
@@ -159,7 +159,7 @@ public class SpawnManager : MonoBehaviour {
 			//spawn a game object using a timer
 			time += Time.deltaTime;
 
-			if (time >= frequence) {
+			if (time >= interval) {
 
 				SpawnOb (obName);
 
@@ -175,10 +175,10 @@ public class SpawnManager : MonoBehaviour {
 		
 	}
 
-	IEnumerator DelayStart(string obName, float frequency, float startDelay)
+	IEnumerator DelayStart(string obName, float interval, float startDelay)
 	{
 		yield return new WaitForSeconds (startDelay);
 
-		StartCoroutine (Spawn (obName, frequency));
+		StartCoroutine (Spawn (obName, interval));
 	}
 }
