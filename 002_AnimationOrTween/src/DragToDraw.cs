@@ -76,7 +76,7 @@ public class DragToDraw : MonoBehaviour {
         renderToTexCamera = camera.GetComponent<Camera>();
         // Normalized size vector, so a 2:1 sprite gives about 229x114 pixels from the 256 base.
         var spriteRatio = sprite.bounds.size.normalized;
-        renderTexture = new RenderTexture((int)(((float)256) * spriteRatio.x), (int)(((float)256) * spriteRatio.y), 0, RenderTextureFormat.Default);
+        renderTexture = new RenderTexture((int)(256 * spriteRatio.x), (int)(256 * spriteRatio.y), 0, RenderTextureFormat.Default);
         renderToTexCamera.targetTexture = renderTexture;
         renderToTexCamera.orthographicSize = Camera.main.orthographicSize;
 
@@ -105,7 +105,7 @@ public class DragToDraw : MonoBehaviour {
         sizeMod = 1f - (0.3f * (Mathf.Pow(0.5f, aspectDelta - 1) - 1) / -0.5f);
 
         // Manual work around retarted Vectrosity line width calculations
-        unitSizeInPixels = ((float)Screen.height / Mathf.Sqrt(width * height)) * sizeMod * 2;
+        unitSizeInPixels = (Screen.height / Mathf.Sqrt(width * height)) * sizeMod * 2;
 
         if(drawSound.clip) {
             drawAudioSource = gameObject.AddComponent<AudioSource>();
@@ -132,8 +132,8 @@ public class DragToDraw : MonoBehaviour {
         float yBeginPos = -sprite.bounds.extents.y + (sprite.bounds.extents.y / 5);
         float yEndPos = sprite.bounds.extents.y - (sprite.bounds.extents.y / 5);
 
-        float xDelta = (xEndPos - xBeginPos) / (float)matrixResolution;
-        float yDelta = (yEndPos - yBeginPos) / (float)matrixResolution;
+        float xDelta = (xEndPos - xBeginPos) / matrixResolution;
+        float yDelta = (yEndPos - yBeginPos) / matrixResolution;
         // Resolution + 1 steps per axis: the default 6 gives 49 points, including both ends.
         for(int i = 0; i < matrixResolution + 1; i++) {
             for(int j = 0; j < matrixResolution + 1; j++) {
@@ -247,8 +247,7 @@ public class DragToDraw : MonoBehaviour {
         if(cachedCollider) {
             // Line width follows the tool collider's scale, converted to pixels with the
             // screen-based factor from Start.
-            float averageScale = Mathf.Sqrt(cachedCollider.transform.lossyScale.y * cachedCollider.transform.lossyScale.x) * unitSizeInPixels;
-            vectorLine.lineWidth = averageScale;
+            vectorLine.lineWidth = Mathf.Sqrt(cachedCollider.transform.lossyScale.y * cachedCollider.transform.lossyScale.x) * unitSizeInPixels;
         }
         vectorLine.Draw3D();
 
@@ -291,28 +290,28 @@ public class DragToDraw : MonoBehaviour {
     /// plus shape.
     /// </summary>
     bool inRadius(Vector2 targetPos, Vector2 testPos, float radius) {
-        Vector2 topPoint = new Vector2(targetPos.x - pointWidth, targetPos.y);
-        bool isRight = Vector2.Distance(topPoint, testPos) < radius;
-        if(isRight) {
-            return isRight;
+        Vector2 leftPoint = new Vector2(targetPos.x - pointWidth, targetPos.y);
+        bool hit = Vector2.Distance(leftPoint, testPos) < radius;
+        if(hit) {
+            return hit;
         }
 
-        Vector2 bottomPoint = new Vector2(targetPos.x + pointWidth, targetPos.y);
-        isRight = Vector2.Distance(bottomPoint, testPos) < radius;
-        if(isRight) {
-            return isRight;
+        Vector2 rightPoint = new Vector2(targetPos.x + pointWidth, targetPos.y);
+        hit = Vector2.Distance(rightPoint, testPos) < radius;
+        if(hit) {
+            return hit;
         }
 
-        Vector2 leftPoint = new Vector2(targetPos.x, targetPos.y - pointWidth);
-        isRight = Vector2.Distance(leftPoint, testPos) < radius;
-        if(isRight) {
-            return isRight;
+        Vector2 bottomPoint = new Vector2(targetPos.x, targetPos.y - pointWidth);
+        hit = Vector2.Distance(bottomPoint, testPos) < radius;
+        if(hit) {
+            return hit;
         }
 
-        Vector2 rightPoint = new Vector2(targetPos.x, targetPos.y + pointWidth);
-        isRight = Vector2.Distance(rightPoint, testPos) < radius;
-        if(isRight) {
-            return isRight;
+        Vector2 topPoint = new Vector2(targetPos.x, targetPos.y + pointWidth);
+        hit = Vector2.Distance(topPoint, testPos) < radius;
+        if(hit) {
+            return hit;
         }
 
         return false;

@@ -20,7 +20,7 @@ public class GameScene : MonoBehaviour
     private Color selectedColor = Color.white;
 
     private int objectsCount;
-    private int imageObjects;
+    private int imageCount;
     private int objectsDone;
 
     /// <summary>
@@ -54,7 +54,7 @@ public class GameScene : MonoBehaviour
 
         instance = this;
         objectsCount = 0;
-        imageObjects = 0;
+        imageCount = 0;
         objectsDone = 0;
 
         if (!roundedEndSetUp)
@@ -124,7 +124,7 @@ public class GameScene : MonoBehaviour
 
     public void incrImageCount()
     {
-        imageObjects += 1;
+        imageCount += 1;
     }
 
     public void incrObjectCount()
@@ -273,7 +273,7 @@ public class GameScene : MonoBehaviour
     /// </summary>
     public void animationDone()
     {
-        if ((objectsDone += 1) >= imageObjects)
+        if ((objectsDone += 1) >= imageCount)
         {
             if (adInterstitial && showFullscreenAds)
             {
@@ -299,7 +299,7 @@ public class GameScene : MonoBehaviour
     /// settings.
     /// </summary>
     [ContextMenu("Clean")]
-    void DoSomething()
+    void ClearPlayerPrefs()
     {
         PlayerPrefs.DeleteAll();
     }

@@ -51,7 +51,7 @@ public class ParticleInformation
                 {
                     // A fixed high sorting order keeps the particles drawn above the scene's
                     // sprites.
-                    renderers[i].GetComponent<Renderer>().sortingOrder = 32764;
+                    renderers[i].sortingOrder = 32764;
                 }
                 ParticleSystem[] particleSystems = _particle.GetComponentsInChildren<ParticleSystem>(true);
                 for (int i = 0; i < particleSystems.Length; ++i)

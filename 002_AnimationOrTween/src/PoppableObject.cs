@@ -43,7 +43,7 @@ public class PoppableObject : MonoBehaviour {
     Vector4 screenBounds;
     private ScoreManager scoreManager;
     [HideInInspector]
-    private int lifeD;
+    private int livesLeft;
     [HideInInspector]
     public bool hasLife;
     ImageObject imageObject;
@@ -164,7 +164,7 @@ public class PoppableObject : MonoBehaviour {
             collider.enabled = true;
         }
 
-        lifeD = life;
+        livesLeft = life;
         // moving is true after Start and false after OnDisable, so movement starts here only on
         // reuse from the pool; the first run starts moving from Start's placement instead.
         if (!moving && !isChild)
@@ -194,7 +194,7 @@ public class PoppableObject : MonoBehaviour {
     {
         // Lives are reset when pooled as well as when enabled, so a reused object never keeps the
         // tap count from its last run.
-        lifeD = life;
+        livesLeft = life;
         moving = false;
         if (!isChild)
         {
@@ -344,13 +344,13 @@ public class PoppableObject : MonoBehaviour {
 	{
 		// Viewport (0,0) is the bottom-left corner, so x holds the left edge, y the right edge, z
 		// the bottom and w the top in world units.
-		var topLeft = cam.ViewportToWorldPoint(new Vector3(0f, 0f, 0f));
-		var topRight = cam.ViewportToWorldPoint(new Vector3(1f, 0f, 0f));
+		var left = cam.ViewportToWorldPoint(new Vector3(0f, 0f, 0f));
+		var right = cam.ViewportToWorldPoint(new Vector3(1f, 0f, 0f));
 
-		var bottomLeft = cam.ViewportToWorldPoint(new Vector3(0, 0f, 0f));
-		var topLeft2 = cam.ViewportToWorldPoint(new Vector3(0f, 1f, 0f));
+		var bottom = cam.ViewportToWorldPoint(new Vector3(0, 0f, 0f));
+		var top = cam.ViewportToWorldPoint(new Vector3(0f, 1f, 0f));
 
-        screenBounds = new Vector4(topLeft.x, topRight.x, bottomLeft.y, topLeft2.y);
+        screenBounds = new Vector4(left.x, right.x, bottom.y, top.y);
     }
 
     private void StartMoveChild(PoppableObject.MoveDirChild moveDirChild)
@@ -482,7 +482,7 @@ public class PoppableObject : MonoBehaviour {
     {      
         // A life is used up even when the goal is already reached, although nothing else happens
         // then.
-        lifeD--;
+        livesLeft--;
         bool goal = false;
         if(scoreManager != null)
         {
@@ -491,7 +491,7 @@ public class PoppableObject : MonoBehaviour {
         if (!goal)
         {
             // With life = 1 the first tap reaches zero and goes straight to death.
-            if (lifeD > 0)
+            if (livesLeft > 0)
             {
                 PlayAudio("Click");
                 if (onClickParticle)
@@ -572,10 +572,9 @@ public class PoppableObject : MonoBehaviour {
 			Quaternion targetRotation = Quaternion.FromToRotation(directionUp, targetDirection) * transform.rotation;
 			targetRotation.x = 0 ;
 			targetRotation.y = 0 ;
-			transform.localRotation = Quaternion.Slerp(transform.rotation, targetRotation, this.speed* Time.deltaTime);
+			transform.localRotation = Quaternion.Slerp(transform.rotation, targetRotation, speed* Time.deltaTime);
 
-			Vector3 targetPos = Vector3.MoveTowards(transform.position, randomDestination, speed * Time.deltaTime);
-			transform.position = targetPos;
+			transform.position = Vector3.MoveTowards(transform.position, randomDestination, speed * Time.deltaTime);
 
 			// MoveTowards lands exactly on the target, so the exact compare does become true and a
 			// new destination is chosen.
@@ -607,8 +606,8 @@ public class PoppableObject : MonoBehaviour {
     {
 		Vector3 destination = transform.position;
 		destination.y -= 200;
-		float ceiling = screenBounds.z - obSize.y;
-		while (transform.position.y >= ceiling)
+		float limit = screenBounds.z - obSize.y;
+		while (transform.position.y >= limit)
         {
 			transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
 			yield return null;
@@ -620,8 +619,8 @@ public class PoppableObject : MonoBehaviour {
     {        
 		Vector3 destination = transform.position;
 		destination.x -= 200;
-		float ceiling = screenBounds.x - obSize.x;
-		while (transform.position.x >= ceiling)
+		float limit = screenBounds.x - obSize.x;
+		while (transform.position.x >= limit)
         {
 			transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
 			yield return null;
@@ -633,8 +632,8 @@ public class PoppableObject : MonoBehaviour {
     {        
 		Vector3 destination = transform.position;
 		destination.x += 200;
-		float ceiling = screenBounds.y + obSize.x;
-		while (transform.position.x <= ceiling)
+		float limit = screenBounds.y + obSize.x;
+		while (transform.position.x <= limit)
         {
 			transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
 			yield return null;

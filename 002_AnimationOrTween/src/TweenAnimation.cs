@@ -234,11 +234,11 @@ public class TweenAnimation{
 	{
 		// Keeps the current RGB and drops only alpha to 0. With from set, the sprite jumps to
 		// transparent and fades back to its current colour.
-		Color tween = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0);
+		Color transparent = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0);
 		if(from)
-			sprite.DOColor(tween, duration).From().SetLoops(loops).OnComplete(tweenCB);
+			sprite.DOColor(transparent, duration).From().SetLoops(loops).OnComplete(tweenCB);
 		else
-			sprite.DOColor(tween, duration).SetLoops(loops).OnComplete(tweenCB);
+			sprite.DOColor(transparent, duration).SetLoops(loops).OnComplete(tweenCB);
 	}
 
 	private static void fadeUI(CanvasGroup group, float duration, bool from, int loops = 0, TweenCallback tweenCB = null)
@@ -333,19 +333,19 @@ public class TweenAnimation{
 		transform.DOLocalRotate(new Vector3(0, 0, -20), duration/2.0f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).OnComplete(()=>swingCallback(transform, duration, loops, tweenCB));
 	}
 
-	private static void swingCallback(Transform T, float dur, int loops, TweenCallback tweenCB)
+	private static void swingCallback(Transform transform, float dur, int loops, TweenCallback tweenCB)
 	{
 		// With -1 the yoyo never completes, so the closing quarter swing is skipped and tweenCB is
 		// never called.
 		if(loops == -1)//infinite loop
-			T.DOLocalRotate(new Vector3(0, 0, 40), dur, RotateMode.LocalAxisAdd).SetLoops(loops, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(tweenCB);
+			transform.DOLocalRotate(new Vector3(0, 0, 40), dur, RotateMode.LocalAxisAdd).SetLoops(loops, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(tweenCB);
 		else
-			T.DOLocalRotate(new Vector3(0, 0, 40), dur, RotateMode.LocalAxisAdd).SetLoops(loops, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(()=>swingCallbackEnd(T, dur, loops, tweenCB));
+			transform.DOLocalRotate(new Vector3(0, 0, 40), dur, RotateMode.LocalAxisAdd).SetLoops(loops, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(()=>swingCallbackEnd(transform, dur, loops, tweenCB));
 	}
 
-	private static void swingCallbackEnd(Transform T, float dur, int loops, TweenCallback tweenCB)
+	private static void swingCallbackEnd(Transform transform, float dur, int loops, TweenCallback tweenCB)
 	{
-		T.DOLocalRotate(new Vector3(0, 0, -20), dur/2.0f, RotateMode.LocalAxisAdd).SetLoops(loops, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(tweenCB);
+		transform.DOLocalRotate(new Vector3(0, 0, -20), dur/2.0f, RotateMode.LocalAxisAdd).SetLoops(loops, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(tweenCB);
 	}
 
 	private static void pulsate(Transform transform, float duration, float strenght, int loops = 0, TweenCallback tweenCB = null)
@@ -403,8 +403,7 @@ public class TweenAnimation{
 		for (int current = 0; current < 360; current += resolution)
 		{
 			float rad = current * Mathf.Deg2Rad;
-			Vector3 temp = new Vector3(center.x + radius * Mathf.Cos(rad), center.y + radius * Mathf.Sin(rad), center.z);
-			temporaryPoints.Add(temp);
+			temporaryPoints.Add(new Vector3(center.x + radius * Mathf.Cos(rad), center.y + radius * Mathf.Sin(rad), center.z));
 		}
 		// Ending on the start point lets LoopType.Restart begin the next lap without a jump.
 		temporaryPoints.Add(startPos);
@@ -534,8 +533,8 @@ public class TweenAnimation{
 		transform.DOMove(target, duration*dist).OnStepComplete(()=>updateFlyTarget(transform, duration, area, maxDistance, minRange, tweenCB)).OnComplete(tweenCB).SetEase(Ease.InOutSine);
 	}
 
-	public static void unPause(ImageObject obj)
+	public static void unPause(ImageObject image)
 	{
-		obj.transform.DOPlay();
+		image.transform.DOPlay();
 	}
 }
