@@ -69,7 +69,7 @@ public class LevelLoader : MonoBehaviour
 
         if (ShowInterstitial)
         {
-            AdInterstitialHandler = global::AdInterstitialHandler.instance;
+            AdInterstitialHandler = AdInterstitialHandler.instance;
             if (AdInterstitialHandler)
             {
                 AdInterstitialHandler.showInterstitial();

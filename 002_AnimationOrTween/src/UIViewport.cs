@@ -24,22 +24,22 @@ public class UIViewport : MonoBehaviour
 	{
 		if (topLeft != null && bottomRight != null)
 		{
-			Vector3 vector = sourceCamera.WorldToScreenPoint(topLeft.position);
-			Vector3 vector2 = sourceCamera.WorldToScreenPoint(bottomRight.position);
+			Vector3 topLeftScreen = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 bottomRightScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
 			// Normalized viewport from the two markers, y measured from the bottom edge. On
 			// 800x480, topLeft at (100,400) and bottomRight at (500,80) give x 0.125, y 0.167, w
 			// 0.5, h 0.667.
-			Rect rect = new Rect(vector.x / (float)Screen.width, vector2.y / (float)Screen.height, (vector2.x - vector.x) / (float)Screen.width, (vector.y - vector2.y) / (float)Screen.height);
+			Rect rect = new Rect(topLeftScreen.x / Screen.width, bottomRightScreen.y / Screen.height, (bottomRightScreen.x - topLeftScreen.x) / Screen.width, (topLeftScreen.y - bottomRightScreen.y) / Screen.height);
 			// Ortho size scales with the region height, so content keeps its size on screen.
-			float num = fullSize * rect.height;
+			float orthoSize = fullSize * rect.height;
 			// Assign only on change, so nothing is written every frame.
-			if (rect != this.mCam.rect)
+			if (rect != mCam.rect)
 			{
-				this.mCam.rect = rect;
+				mCam.rect = rect;
 			}
-			if (this.mCam.orthographicSize != num)
+			if (mCam.orthographicSize != orthoSize)
 			{
-				this.mCam.orthographicSize = num;
+				mCam.orthographicSize = orthoSize;
 			}
 		}
 	}
